@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using IronPython.Hosting;
 using Microsoft.Scripting.Hosting;
-using PelnoVoTvControls;
 
 namespace TELNEREX
 {

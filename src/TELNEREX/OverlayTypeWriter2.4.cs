@@ -2,11 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using qActiveX;
-using listviewEx;
-using qsrLabelMatrix;
-using qsrSecureStream;
-using qscFileTools;
 
 namespace TELNEREX
 {

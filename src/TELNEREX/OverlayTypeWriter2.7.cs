@@ -1,4 +1,3 @@
-using overlayGUIcontrols;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using TELNEREX.Extensions;
 using System;
 using System.IO;
 using System.Drawing;

@@ -3,10 +3,7 @@ namespace TELNEREX
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using messageMap;
 	
-	using tv.RetroNetSDK.DEV;
-	using dbgLib;
 	using PelnoVo.NEXUS;
 	using PelnoVo.SyriTixHD;
 	

@@ -8,8 +8,6 @@ using System.Security.Policy;
 using System.Media;
 using System.Security.Cryptography;
 
-using AviFile;
-using MediaInfoDotNet;
 using PelnoVoGUI;
 
 namespace TELNEREX

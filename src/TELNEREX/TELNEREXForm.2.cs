@@ -3,19 +3,12 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO.Ports;
 using System.Web;
-using ListViewEx;
 using System.Management;
 using System.Linq;
 
 
-using qsrControllers;
-using qsrDataDefs;
-using qsrs;
-using PelnoVo.DataNode;
 using PelnoVo.NEXUS;
 
-using COMMS_MessageQEx;
-using PelnoVo.ProfileManager;
 
 
 namespace TELNEREX

@@ -11,7 +11,6 @@ using Microsoft.Scripting;
 using Microsoft.Scripting.Hosting;
 
 
-using NETmolexIPC;
 using WelbeNex;
 using System.Management;
 

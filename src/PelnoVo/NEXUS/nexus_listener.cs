@@ -4,7 +4,6 @@ using System.Text;
 using System.Net;
 
 using System.Collections.Generic;
-using NexusUtils;
 using System.Threading;
 using System.Drawing;
 using System.Security.Principal;
