@@ -6,8 +6,9 @@ namespace PelnoVoGUI
     public delegate bool KeyStrokeHandler(object sender, Keys keyData);
 
     /// <summary>
-    /// A text box that hands every key (with its modifiers) to KeyStroke before the control
-    /// handles it; a true answer swallows the key. Tab stays a dialog key.
+    /// A text box that hands every key (with its modifiers, Tab included) to KeyStroke before the
+    /// control handles it; a true answer swallows the key. Tab is not made an input key, so when
+    /// it is not swallowed it still moves the focus like any dialog key.
     /// </summary>
     public class KeyStrokeTextBox : TextBox
     {
@@ -15,7 +16,7 @@ namespace PelnoVoGUI
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if ((keyData & Keys.KeyCode) != Keys.Tab && KeyStroke != null && KeyStroke(this, keyData))
+            if (KeyStroke != null && KeyStroke(this, keyData))
                 return true;
             return base.ProcessCmdKey(ref msg, keyData);
         }

@@ -131,7 +131,7 @@ namespace TELNEREX
 
 
 		// button callbacks
-		public delegate void OverlayTypeWriter2Callback (Object sender, EventArgs e);
+		public delegate void OverlayTypeWriter2Callback (Object sender);
 
 		// if the parent needs to do anything in response to the close button
 		public OverlayTypeWriter2Callback icb_CloseEvent;

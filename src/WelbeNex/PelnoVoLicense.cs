@@ -63,7 +63,10 @@ namespace WelbeNex {
             _serialNumber = "";
 
             ManagementObjectSearcher deviceList = new ManagementObjectSearcher("SELECT * FROM Win32_LogicalDiskToPartition");
-            foreach (ManagementObject obj in deviceList.Get()) {
+            // Without WMI (Mono throws NotImplementedException) no drive is listed: "noSERIAL" below.
+            ManagementObjectCollection deviceListResult = null;
+            try { deviceListResult = deviceList.Get(); } catch (NotImplementedException) { }
+            if (deviceListResult != null) foreach (ManagementObject obj in deviceListResult) {
                 #region foreach
                 string[] parts = null;
                 string partition;
