@@ -30,7 +30,7 @@ namespace TELNEREX.Tests
             using (OverlayTypeWriter2 tw = new OverlayTypeWriter2(ref lx_options, 1, new streamConfig(), ref lx_overlay, true))
             {
                 click(tw, "btn_labelEdit_Click");
-                Assert.True(((Panel)field(tw, "panel_labels")).Visible);
+                Assert.True((bool)field(tw, "ib_labelsShowing"));
                 ((TextBox)field(tw, "sle_label_1")).Text = "DEPTH";
                 ((CheckBox)field(tw, "cbx_label_showOnPage1")).Checked = true;
                 ((TextBox)field(tw, "sle_label_2")).Text = "OFF PAGE 1";
@@ -39,7 +39,7 @@ namespace TELNEREX.Tests
                 ((CheckBox)field(tw, "cbx_label_isImage_11")).Checked = true;
                 click(tw, "btn_ledit_close_Click");
 
-                Assert.False(((Panel)field(tw, "panel_labels")).Visible);
+                Assert.False((bool)field(tw, "ib_labelsShowing"));
                 Assert.Equal("DEPTH", lx_overlay.staticField_GetText(0));
                 Assert.Equal(15, lx_overlay.staticField_GetLayer(0));
                 Assert.Equal("OFF PAGE 1", lx_overlay.staticField_GetText(1));
