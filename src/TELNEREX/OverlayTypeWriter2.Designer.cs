@@ -1030,7 +1030,7 @@ namespace TELNEREX
             this.label71.Location = new System.Drawing.Point(6, 6);
             this.label71.Name = "label71";
             this.label71.Size = new System.Drawing.Size(230, 18);
-            this.label71.Text = "Labels            on page   image";
+            this.label71.Text = "Static labels (text, page, image)";
             for (int i = 0; i < l_labelTexts.Length; i++)
             {
                 l_labelNumbers[i].Location = new System.Drawing.Point(4, 31 + 26 * i);
@@ -1089,7 +1089,7 @@ namespace TELNEREX
             this.label104.Location = new System.Drawing.Point(6, 6);
             this.label104.Name = "label104";
             this.label104.Size = new System.Drawing.Size(200, 18);
-            this.label104.Text = "Data fields          on page";
+            this.label104.Text = "Data fields (source, page)";
             for (int i = 0; i < l_fieldTexts.Length; i++)
             {
                 l_fieldNumbers[i].Location = new System.Drawing.Point(4, 31 + 26 * i);

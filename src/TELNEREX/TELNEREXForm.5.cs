@@ -183,8 +183,9 @@ namespace TELNEREX
         private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
-        /// Free and total space of the volume holding lpDirectoryName (the mounted volume with the
-        /// longest root that prefixes the full path). False when none is found or ready.
+        /// Free and total space of the volume holding the directory lpDirectoryName (the mounted
+        /// volume with the longest root that prefixes its full path). False when the directory
+        /// does not exist or no ready volume holds it.
         /// </summary>
         private static bool GetDiskFreeSpaceEx(string lpDirectoryName, out UInt64 lpFreeBytesAvailable, out UInt64 lpTotalNumberOfBytes, out UInt64 lpTotalNumberOfFreeBytes)
         {
@@ -194,6 +195,7 @@ namespace TELNEREX
             try
             {
                 string ls_full = Path.GetFullPath(lpDirectoryName);
+                if (!Directory.Exists(ls_full)) return false;
                 DriveInfo lx_best = null;
                 foreach (DriveInfo lx_drive in DriveInfo.GetDrives())
                 {

@@ -25,7 +25,7 @@ namespace TELNEREX
                 closeWriter();
                 try
                 {
-                    m_writer = new StreamWriter(a_file, true, Encoding.UTF8);
+                    m_writer = new StreamWriter(a_file, true, new UTF8Encoding(false));
                     m_writer.AutoFlush = true;
                     m_logfile = a_file;
                     return true;
