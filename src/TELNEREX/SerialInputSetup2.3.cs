@@ -150,7 +150,7 @@ namespace TELNEREX
 							else				  rowBytes[col] = cc;
 						}
 
-						ig_OverlayRows[row].Text = Encoding.UTF8.GetString(rowBytes);
+						ig_OverlayRows[row].Text = Encoding.UTF8.GetString(rowBytes, 0, aOverlay.width);
 					}
 
 				}

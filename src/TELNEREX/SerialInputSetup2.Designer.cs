@@ -2369,6 +2369,7 @@ namespace TELNEREX
             // 
             // SerialInputSetup2
             // 
+            // Not scaled: the Resize handler sets the widths 532 and 1040 in pixels.
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1024, 797);
             this.Controls.Add(this.panel_raw);
