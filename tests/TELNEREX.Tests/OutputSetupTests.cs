@@ -108,11 +108,12 @@ namespace TELNEREX.Tests
             throw new TimeoutException(typeof(T).Name + " not shown");
         }
 
-        private static void waitClosed(Form form, Form dialog)
+        // The main window clears iw_setup when the setup dialog's ShowDialog has returned.
+        private static void waitSetupDone(TELNEREXForm form)
         {
             DateTime until = DateTime.Now.AddSeconds(15);
-            while (onUi(form, delegate { return dialog.Visible; }) && DateTime.Now < until) Thread.Sleep(100);
-            Assert.False(onUi(form, delegate { return dialog.Visible; }), dialog.Name + " still open");
+            while (onUi(form, delegate { return form.iw_setup != null; }) && DateTime.Now < until) Thread.Sleep(100);
+            Assert.Null(onUi(form, delegate { return form.iw_setup; }));
         }
 
         [Fact]
@@ -170,7 +171,7 @@ namespace TELNEREX.Tests
                     startClick(form, setup, "btn_apply");
                     Assert.Equal(title, onUi(form, delegate { return form.gb_output1.Text; }));
                     startClick(form, setup, "btn_close");
-                    waitClosed(form, setup);
+                    waitSetupDone(form);
                 }
                 finally
                 {
@@ -189,7 +190,7 @@ namespace TELNEREX.Tests
                     Assert.Equal("${I1F01 HDG}", text(form, setup, "sle_srcField1"));
                     Assert.Equal("<CR><LF>", text(form, setup, "sle_streamEnd"));
                     startClick(form, setup, "btn_close");
-                    waitClosed(form, setup);
+                    waitSetupDone(form);
 
                     // RUN on output 1 with input 1 running
                     startClick(form, form, "btn_runOutput");
