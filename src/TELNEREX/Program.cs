@@ -22,7 +22,7 @@ namespace TELNEREX
             }
 
             Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
+            Application.SetCompatibleTextRenderingDefault(true);
             Application.Run(new TELNEREXForm(lb_remote, ls_name));
         }
     }
