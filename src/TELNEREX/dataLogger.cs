@@ -17,7 +17,7 @@ namespace TELNEREX
         public bool isOpen { get { lock (m_lock) { return m_writer != null; } } }
         public string logfile { get { return m_logfile; } }
 
-        /// <summary>Opens (appends to) a_file; a file already open is closed first.</summary>
+        /// <summary>Opens a_file as a new log (Start Log keeps old data only by renaming it first); a file already open is closed first.</summary>
         public bool open(string a_file)
         {
             lock (m_lock)
@@ -25,7 +25,7 @@ namespace TELNEREX
                 closeWriter();
                 try
                 {
-                    m_writer = new StreamWriter(a_file, true, new UTF8Encoding(false));
+                    m_writer = new StreamWriter(a_file, false, new UTF8Encoding(false));
                     m_writer.AutoFlush = true;
                     m_logfile = a_file;
                     return true;

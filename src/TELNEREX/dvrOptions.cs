@@ -228,6 +228,8 @@ namespace TELNEREX {
                     loadFromRegistry(gs_registry_key, gs_registry_base + ".BAK", abLoadOutputOnly);
                     // once loaded, save to main registry area and remove the backup
                     saveToRegistry(gs_registry_key, gs_registry_base, abLoadOutputOnly);
+                    // The tables were retargeted to the backup by the load above: point them back at the main key.
+                    loadFromRegistry(gs_registry_key, gs_registry_base, abLoadOutputOnly);
                     // Clears the flag so the same backup is not restored again on the next load.
                     QSRRegistry.deleteKey(gs_registry_key, gs_registry_base + ".BAK", "bInUse");
                 }

@@ -1,0 +1,333 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using PelnoVo.NEXUS;
+using Xunit;
+
+namespace TELNEREX.Tests
+{
+    /// <summary>
+    /// Settings (dvrOptions rules, File > profiles) and the main window's wiring of inputs and
+    /// NEXUS regions, with the instance "SettingsTest" (key Software\PelnoVo\TELNEREX-SettingsTest)
+    /// and the shared profile subkey Software\PelnoVo\TELNEREX\Profile2, both removed afterwards.
+    /// </summary>
+    public class SettingsTests : IDisposable
+    {
+        private const string INSTANCE = "SettingsTest";
+        private const string KEY = "Software\\PelnoVo\\TELNEREX-" + INSTANCE;
+        private const string BASE = "Software\\PelnoVo\\TELNEREX";
+        private const string PROFILE = BASE + "\\Profile2";
+
+        public SettingsTests()
+        {
+            cleanUp();
+        }
+
+        public void Dispose()
+        {
+            cleanUp();
+            // the shared base key, if only this test made it
+            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(BASE))
+                if (k != null && k.ValueCount == 0 && k.SubKeyCount == 0) Registry.CurrentUser.DeleteSubKey(BASE, false);
+        }
+
+        private static void cleanUp()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(KEY, false);
+            Registry.CurrentUser.DeleteSubKeyTree(KEY + ".BAK", false);
+            Registry.CurrentUser.DeleteSubKeyTree(PROFILE, false);
+        }
+
+        private static dvrOptions load()
+        {
+            dvrOptions opts = new dvrOptions(INSTANCE);
+            opts.loadREG();
+            return opts;
+        }
+
+        private static dvrOptions loadProfile()
+        {
+            dvrOptions opts = new dvrOptions(INSTANCE);
+            opts.loadREG(opts.regDefaultKey, opts.regDefaultBase + "\\Profile2");
+            return opts;
+        }
+
+        private static int freePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        // As Program.Main does, on a UI thread of its own; returns once the window is shown.
+        private static TELNEREXForm startForm(out Thread ui)
+        {
+            TELNEREXForm form = null;
+            ManualResetEvent shown = new ManualResetEvent(false);
+            ui = new Thread(delegate ()
+            {
+                form = new TELNEREXForm(false, INSTANCE);
+                form.Shown += delegate { shown.Set(); };
+                Application.Run(form);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
+            return form;
+        }
+
+        private static void exitForm(TELNEREXForm form, Thread ui)
+        {
+            click(form, "exitToolStripMenuItem_Click");
+            Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
+        }
+
+        // Runs a private handler of the form on its UI thread; fails instead of hanging on a
+        // modal message box.
+        private static void click(Form form, string handler)
+        {
+            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            IAsyncResult r = form.BeginInvoke(new MethodInvoker(delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); }));
+            Assert.True(r.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)), handler + " did not return");
+            form.EndInvoke(r);
+        }
+
+        private static T member<T>(Form form, string name)
+        {
+            FieldInfo f = typeof(TELNEREXForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)form.Invoke(new Func<object>(delegate { return f.GetValue(form); }));
+        }
+
+        private static string text(Form form, string name)
+        {
+            object c = member<object>(form, name);
+            return (string)form.Invoke(new Func<string>(delegate { ToolStripItem t = c as ToolStripItem; return t != null ? t.Text : ((Control)c).Text; }));
+        }
+
+        private static bool waitFor(Func<bool> condition)
+        {
+            DateTime until = DateTime.Now.AddSeconds(15);
+            while (!condition() && DateTime.Now < until) Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void InstanceNamesMapToTheirKeysAndMissingValuesFallBackAsDocumented()
+        {
+            dvrOptions opts = load();
+            Assert.Equal(BASE, new dvrOptions("PRIMARY").REGISTRY_BASE);
+            Assert.Equal(BASE, new dvrOptions("Default").REGISTRY_BASE);
+            Assert.Equal(KEY, opts.REGISTRY_BASE);
+
+            // nothing stored: the documented defaults
+            Assert.Equal(90213, opts.lastRun);
+            Assert.Equal(1L, opts.gl_serviceInterval);
+            Assert.Equal("C:\\video", opts.gs_file_base);
+            Assert.Equal("4500", opts.nexus_ipPort);
+            Assert.True(opts.tcpEcho);
+            Assert.Equal("COM1", opts.gx_serialIn3.serialConfig.serialPort);
+            Assert.Equal("None", opts.gx_streamOut2.dataStreamConfig.getSrcField(11));
+
+            // a reload over missing values resets the literal fallbacks, keeps the others
+            opts.alwaysOnTop = true;
+            opts.serialIn4_autoRun = true;
+            opts.showTestButtons = true;
+            opts.recordTemplate = "kept";
+            opts.loadREG();
+            Assert.False(opts.alwaysOnTop);
+            Assert.False(opts.serialIn4_autoRun);
+            Assert.True(opts.showTestButtons);
+            Assert.Equal("kept", opts.recordTemplate);
+        }
+
+        [Fact]
+        public void SingleOptionsOutputOnlySavesAndBackupsKeepTheirScope()
+        {
+            dvrOptions opts = load();
+            opts.startX = 77;                  // not saved by saveOption below
+            opts.log_enabled = true;
+            opts.serialOut2_autoRun = true;
+            opts.serialIn3_autoRun = true;
+            opts.gl_powerOnHours = 12;
+            opts.lastTypewriterMode = "wide";
+            opts.saveOption("log");
+            opts.saveOption("autoRun");
+            opts.saveOption("powerOnHours");
+            opts.saveOption("lastTypewriterMode");
+            dvrOptions back = load();
+            Assert.True(back.log_enabled && back.serialOut2_autoRun && back.serialIn3_autoRun);
+            Assert.Equal(12L, back.gl_powerOnHours);
+            Assert.Equal("wide", back.lastTypewriterMode);
+            Assert.Equal(0, back.startX);
+
+            // output only: the outputs are written, the inputs and screen values are not
+            opts.gx_serialIn1.serialConfig.serialPort = "COM7";
+            opts.gx_serialOut2.serialConfig.serialPort = "COM8";
+            opts.saveREG(true);
+            back = load();
+            Assert.Equal("COM8", back.gx_serialOut2.serialConfig.serialPort);
+            Assert.Equal("COM1", back.gx_serialIn1.serialConfig.serialPort);
+            Assert.Equal(0, back.startX);
+
+            // a backup not yet restored is not overwritten by a later one, and once it is
+            // restored the inputs and outputs save to the main key again
+            opts.startX = 1;
+            opts.saveRegBackup();
+            opts.startX = 2;
+            opts.saveRegBackup();
+            back = load();
+            Assert.Equal(1, back.startX);
+            back.gx_serialIn1.serialConfig.serialPort = "COM9";
+            back.saveREG();
+            Assert.Equal("COM9", load().gx_serialIn1.serialConfig.serialPort);
+        }
+
+        [Fact]
+        public void ProfileSelectedFromTheFileMenuLoadsItsSubkeyAndSaveSelectedProfileWritesThere()
+        {
+            dvrOptions profile = loadProfile();
+            profile.gx_blockIn3.dataBlockConfig.setFieldName(0, "DEPTH");
+            profile.gx_streamOut1.dataStreamConfig.setSrcField(0, "I3F01 DEPTH");
+            profile.saveREG();
+
+            Thread ui;
+            TELNEREXForm form = startForm(out ui);
+            try
+            {
+                Assert.DoesNotContain("DEPTH", text(form, "sle_in_fields3"));
+                click(form, "profile2ToolStripMenuItem_Click");
+                Assert.Equal("ProfileSelected: #2", text(form, "toolStripTextBox1"));
+                Assert.Contains("I3F01 DEPTH=", text(form, "sle_in_fields3"));
+                Assert.Contains("I3F01 DEPTH=", text(form, "sle_out_fields1"));
+
+                // File > Save Selected Profile writes to the profile, not to the instance key
+                form.Invoke(new MethodInvoker(delegate { form.ix_options.gx_blockIn3.dataBlockConfig.setFieldName(1, "ALT"); }));
+                click(form, "saveConfigurationToolStripMenuItem_Click");
+                Assert.Equal("ALT", loadProfile().gx_blockIn3.dataBlockConfig.getFieldName(1));
+                Assert.Equal("", load().gx_blockIn3.dataBlockConfig.getFieldName(1));
+
+                // Default: the base key itself
+                click(form, "defaultToolStripMenuItem_Click");
+                Assert.Equal("ProfileSelected: Default", text(form, "toolStripTextBox1"));
+                Assert.DoesNotContain("DEPTH", text(form, "sle_in_fields3"));
+                Assert.Equal(BASE, form.ix_options.REGISTRY_BASE);
+                click(form, "profile2ToolStripMenuItem_Click");   // so that closing saves there
+            }
+            finally
+            {
+                exitForm(form, ui);
+            }
+            Assert.Equal("DEPTH", loadProfile().gx_blockIn3.dataBlockConfig.getFieldName(0));
+        }
+
+        [Fact]
+        public void InputSourcedFromAnotherInputGetsItsDataWhileRunningAndStopDetachesIt()
+        {
+            int inPort = freePort();
+            dvrOptions opts = load();
+            opts.gx_serialIn1.serialConfig.serialPort = "TCP://0.0.0.0:" + inPort;
+            opts.gx_blockIn1.dataBlockConfig.setFieldName(0, "HDG");
+            opts.gx_blockIn1.dataBlockConfig.setFieldSrcId(0, 2);
+            opts.gx_serialIn3.serialConfig.serialPort = "Filter->INPUT1";
+            opts.gx_blockIn3.dataBlockConfig.setFieldName(0, "SPD");
+            opts.gx_blockIn3.dataBlockConfig.setFieldSrcId(0, 3);
+            opts.saveREG();
+
+            Thread ui;
+            TELNEREXForm form = startForm(out ui);
+            FieldInfo chain = typeof(serialInput).GetField("onSerialAvailable", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                click(form, "btn_run1_Click");
+                click(form, "btn_run3_Click");
+                Assert.NotNull(chain.GetValue(form.ix_inputs[0]));
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, inPort);
+                    byte[] line = Encoding.ASCII.GetBytes("$GPX,123.4,1.25\r\n");
+                    client.GetStream().Write(line, 0, line.Length);
+                    Assert.True(waitFor(delegate { return text(form, "sle_in_fields3").Contains("I3F01 SPD=1.25"); }), "input 3 got nothing");
+                }
+                Assert.Contains("I1F01 HDG=123.4", text(form, "sle_in_fields1"));
+
+                click(form, "btn_stop3_Click");
+                Assert.Null(chain.GetValue(form.ix_inputs[0]));
+
+                // a block from an unknown channel is shown as such and not dispatched
+                form.Invoke(new MethodInvoker(delegate
+                {
+                    typeof(TELNEREXForm).GetMethod("TELNEREXForm_onBlockAvailable", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { 5, new qsrPropertyBag(4), new byte[1], 1, 0, new string[0] });
+                }));
+                Assert.Equal("Unknown Input 5", text(form, "sle_in_raw1"));
+            }
+            finally
+            {
+                exitForm(form, ui);
+            }
+        }
+
+        [Fact]
+        public void NexusRegionsReachOutput1AsInput7AndFillTheReceivedOverlayLayout()
+        {
+            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                receiver.Client.ReceiveTimeout = 2000;
+                dvrOptions opts = load();
+                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
+                opts.gx_streamOut1.dataStreamConfig.setAddBefore(0, "PN=");
+                opts.gx_streamOut1.dataStreamConfig.setSrcField(0, "I7F-PN");
+                opts.gx_streamOut1.dataStreamConfig.setAddAfter(0, ";");
+                opts.saveREG();
+
+                Thread ui;
+                TELNEREXForm form = startForm(out ui);
+                try
+                {
+                    click(form, "btn_runOutput_Click");
+
+                    // as the listener hands them over, from its own thread
+                    nexusServerRequest layout = new nexusServerRequest("ServerSendOverlayMessage");
+                    layout.addArgument("Name", "Dive");
+                    layout.addArgument("GUID", "g-1");
+                    layout.addArgument("Width", "40");
+                    layout.addArgument("PN", "3");
+                    Assert.True(form.pcf_nexusRequestHandler_UpdateOverlayLayout(null, layout, null));
+                    nexusServerRequest regions = new nexusServerRequest("ServerSendRegionsMessage");
+                    regions.addArgument("PN", "12&amp;3");
+                    Assert.True(form.pcf_nexusRequestHandler_UpdateFields(null, regions, null));
+
+                    string last = "";
+                    DateTime until = DateTime.Now.AddSeconds(10);
+                    while (!last.Contains("PN=12&3;") && DateTime.Now < until)
+                    {
+                        IPEndPoint from = null;
+                        try { last = Encoding.UTF8.GetString(receiver.Receive(ref from)); }
+                        catch (SocketException) { }
+                    }
+                    Assert.Contains("PN=12&3;", last);
+
+                    Assert.Equal("Dive", text(form, "sle_overlayName"));
+                    Assert.Equal("g-1", text(form, "sle_overlayGUID"));
+                    nexusOverlayLayout lx_layout = member<nexusOverlayLayout>(form, "ix_nexusOverlayLayout");
+                    Assert.Equal(1, lx_layout.Count);
+                    Assert.Equal(3, lx_layout.get("PN").fieldYOffset);
+                    Assert.Equal("12&3", lx_layout.get("PN").getValue(""));
+                    Assert.Contains("PN", text(form, "mle_fieldValues"));
+                }
+                finally
+                {
+                    exitForm(form, ui);
+                }
+            }
+        }
+    }
+}
