@@ -907,17 +907,15 @@ namespace TELNEREX
                                 while (iStart > 0)
                                 {
                                     iStart--;
-                                    // When the value is shorter than one fragment, there is no
-                                    // later fragment, so the field empties.
-                                    if (sValue.Length < iLength)
+                                    // When the value fits in one fragment, there is no later
+                                    // fragment, so the field empties.
+                                    if (sValue.Length <= iLength)
                                     {
                                         sValue = "";
                                         iStart = 0;
                                     }
                                     else
                                     {
-                                        // This needs sValue.Length > iLength; a value exactly
-                                        // iLength long reaches Substring(iLength, 1) and throws.
                                         if (sValue.Substring(iLength, 1).IndexOfAny(sSeparator.ToCharArray()) != -1)
                                         {
                                             // THE CHARACTER AFTER THE TRUNCATION IS A SEPARATOR
@@ -1038,14 +1036,10 @@ namespace TELNEREX
                                     }
                                     else
                                     {
-                                        // Running out of text empties the field only while more
-                                        // fragments remain to be skipped; on the last skip the
-                                        // short remainder is kept as the fragment.
-                                        if (iStart > 0)
-                                        {
-                                            sValue = "";
-                                            iStart = 0;
-                                        }
+                                        // Running out of text empties the field: the remainder
+                                        // fits in the fragment being skipped.
+                                        sValue = "";
+                                        iStart = 0;
                                     }
                                 }
 

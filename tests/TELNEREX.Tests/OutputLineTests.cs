@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace TELNEREX.Tests
+{
+    /// <summary>
+    /// Output lines built by serialOutput from the input bags: the slots, the format cuts, the
+    /// trigger rules, the routes and the output TEST / STOP buttons. Settings go to this class's
+    /// own instance key Software\PelnoVo\TELNEREX-OutLineTest (removed afterwards).
+    /// </summary>
+    public class OutputLineTests : IDisposable
+    {
+        private const string INSTANCE = "OutLineTest";
+
+        public OutputLineTests() { removeKeys(); }
+        public void Dispose() { removeKeys(); }
+
+        private static void removeKeys()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
+            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
+        }
+
+        // slots 0.. take the given sources, the rest "None"; no framing unless a test sets it
+        private static streamConfig stream(params string[] src)
+        {
+            streamConfig s = new streamConfig();
+            for (int i = 0; i < 12; i++)
+            {
+                s.setSrcField(i, i < src.Length ? src[i] : "None");
+                s.setAddBefore(i, "");
+                s.setAddAfter(i, "");
+            }
+            return s;
+        }
+
+        private static qsrPropertyBag bag(params string[] nameValue)
+        {
+            qsrPropertyBag b = new qsrPropertyBag(8);
+            for (int i = 0; i < nameValue.Length; i += 2) b.add(nameValue[i], nameValue[i + 1]);
+            return b;
+        }
+
+        // An output as the main window runs one, with its sent lines collected from onBlockAvailable.
+        private class Run
+        {
+            public serialOutput output;
+            public List<string> lines = new List<string>();
+            private AutoResetEvent sent = new AutoResetEvent(false);
+
+            public Run(string port, streamConfig s, overlay ov)
+            {
+                serialConfig c = new serialConfig();
+                c.serialPort = port;
+                output = new serialOutput(1, c, s);
+                output.onBlockAvailable += delegate (int ch, qsrPropertyBag p, string data, int len, int seq, string[] f)
+                {
+                    lock (lines) lines.Add(data);
+                    sent.Set();
+                };
+                Assert.Equal(serialOutput.serialResult.Success, ov == null ? output.Open() : output.Open(ref ov));
+                Assert.True(sent.WaitOne(5000), "no first block");   // the forced block of the start
+            }
+
+            // true when the update sent a line
+            public bool update(int input, qsrPropertyBag b, bool force)
+            {
+                Assert.True(output.dataUpdate(input, ref b, force));
+                return sent.WaitOne(1000);
+            }
+
+            public string last { get { lock (lines) return lines[lines.Count - 1]; } }
+        }
+
+        [Fact]
+        public void OverlayOutputFramesDirectFieldsPadsSlotsAndBlanksTheOverlayAtStop()
+        {
+            streamConfig s = stream("I1F01 HDG", "None", "S=${I1F02:C3}", "${I1F01}/${I3F01}");
+            s.StreamStartToken = "$";
+            s.StreamEndToken = "*";
+            s.StreamEndAddCRLF = true;
+            s.setAddBefore(0, "<"); s.setAddAfter(0, ">"); s.setFieldPad(0, 6);
+            // add-before/after frame only direct fields; the pad widens a template's whole text
+            s.setAddBefore(2, "X"); s.setAddAfter(2, "Y"); s.setFieldPad(2, 8);
+            overlay ov = new overlay();
+            Run run = new Run("OVERLAY:", s, ov);
+            try
+            {
+                Assert.True(run.update(1, bag("I1F01 HDG", "12.5", "I1F02 SPD", "abcdef"), false));
+                // input 3 never sent a bag: its template field reads NOT AVAILABLE
+                Assert.Equal("$<12.5  >S=abc   12.5/NOT AVAILABLE*\r\n", run.last);
+                string[] expected = { "<12.5  >", "", "S=abc   ", "12.5/NOT AVAILABLE", "" };
+                for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i], ov.serialField_GetText(i));
+            }
+            finally
+            {
+                Assert.True(run.output.shutdown(true));
+            }
+            Assert.False(run.output.isOpen);
+            for (int i = 0; i < 4; i++) Assert.Equal("", ov.serialField_GetText(i));
+            Assert.Equal("", run.output.getPropertyBag().query("I1F01 HDG", "?"));
+        }
+
+        [Fact]
+        public void OnlyAChangedWatchedFieldOrAForcedUpdateSendsALine()
+        {
+            Run run = new Run("OVERLAY:", stream("I1F01 A", "B=${I2F01}"), new overlay());
+            try
+            {
+                // a template is filled in only when an input it names updates
+                Assert.Equal("", run.last);
+                qsrPropertyBag one = bag("I1F01 A", "1");
+                Assert.True(run.update(1, one, false));
+                Assert.Equal("1", run.last);
+                Assert.False(run.update(1, one, false), "same value sent again");
+                Assert.False(run.update(3, bag("I3F01 C", "5"), false), "unwatched input sent");
+                // input 2 refreshes its template; a stray I1 name in its bag is not taken
+                qsrPropertyBag two = bag("I2F01 X", "7", "I1F01 A", "9");
+                Assert.True(run.update(2, two, false));
+                Assert.Equal("1B=7", run.last);
+                Assert.True(run.update(2, two, true), "forced update not sent");
+                Assert.Equal(4, run.lines.Count);
+                Assert.False(run.output.dataUpdate(0, ref one, true));
+                Assert.False(run.output.dataUpdate(9, ref one, true));
+            }
+            finally
+            {
+                run.output.shutdown(true);
+            }
+        }
+
+        // ${field:format}: C cuts fixed widths (F picks the slice, + keeps the rest), S cuts at
+        // the separator before the width (blank/tab, or those in [..]) and F picks the line.
+        [Theory]
+        [InlineData("abcdefghijklmno", "C12x", "abcdefghijkl")]
+        [InlineData("abcdefghijklmno", "C5F3", "klmno")]
+        [InlineData("abcdefghijklmno", "C5F2+", "fghijklmno")]
+        [InlineData("abcdefghi", "C5F3", "")]
+        [InlineData("hello world", "S8", "hello")]
+        [InlineData("ab cd efgh", "S4F2", "cd")]
+        [InlineData("abcd efgh ijkl", "S4F3", "ijkl")]
+        [InlineData("abcd efgh ijkl", "S4F4", "")]
+        [InlineData("abcd efgh ijkl", "S4F2+", "efgh ijkl")]
+        [InlineData("abc;def,ghi", "S4[,;]F2", "def")]
+        [InlineData("abc,def", "S4[,]F3", "")]
+        [InlineData("abc", "S4[,]F2", "")]
+        public void FormatCutsTheFieldValue(string value, string format, string expected)
+        {
+            Run run = new Run("OVERLAY:", stream("${I1F01:" + format + "}"), new overlay());
+            try
+            {
+                Assert.True(run.update(1, bag("I1F01 T", value), true));
+                Assert.Equal(expected, run.last);
+            }
+            finally
+            {
+                run.output.shutdown(true);
+            }
+        }
+
+        [Fact]
+        public void TargetsThatCannotOpenAreRefusedAndSyriTixGetsTheLineForItsCamera()
+        {
+            streamConfig s = stream("${I1F01}");
+            foreach (string bad in new string[] { "UDP:127.0.0.1:9", "UDP://localhost:9", "OVERLAY:", "COM99" })
+            {
+                serialConfig c = new serialConfig();
+                c.serialPort = bad;
+                serialOutput o = new serialOutput(1, c, s);
+                Assert.Equal(serialOutput.serialResult.PortUnavailable, o.Open());
+                Assert.False(o.isOpen, bad);
+            }
+
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener box = new HttpListener();
+            box.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            box.Start();
+            List<string> posts = new List<string>();
+            Thread server = new Thread(delegate ()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext ctx = box.GetContext();
+                        using (StreamReader r = new StreamReader(ctx.Request.InputStream))
+                            lock (posts) posts.Add(r.ReadToEnd());
+                        ctx.Response.StatusCode = 200;
+                        ctx.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            });
+            server.IsBackground = true;
+            server.Start();
+            try
+            {
+                s.StreamEndAddCRLF = true;
+                Run run = new Run("SyriTix://127.0.0.1:" + port + ",3", s, null);
+                Assert.Equal(serialOutput.serialResult.AlreadyOpen, run.output.Open());
+                Assert.True(run.update(1, bag("I1F01 T", "A B&C"), false));
+                run.output.shutdown(true);
+                lock (posts)
+                {
+                    Assert.Equal("camera=3&text=" + Uri.EscapeDataString("A B&C\r\n"), posts[1]);
+                    Assert.Equal(3, posts.Count);   // start, data, blank at stop
+                    Assert.Equal("camera=3&text=" + Uri.EscapeDataString("\r\n"), posts[2]);
+                }
+            }
+            finally
+            {
+                box.Stop();
+            }
+        }
+
+        [Fact]
+        public void StreamSettingsOfBothOutputsAreSavedAndLoadedApart()
+        {
+            dvrOptions opts = new dvrOptions(INSTANCE);
+            opts.loadREG();
+            streamConfig one = opts.gx_streamOut1.dataStreamConfig;
+            Assert.Equal("None", one.getSrcField(11));
+            Assert.Equal(",", one.getAddAfter(11));
+            one.StreamStartToken = "$A";
+            one.StreamEndAddCRLF = true;
+            one.StreamLogEnabled = true;
+            one.setAddBefore(3, "<");
+            one.setSrcField(3, "${I2F01:S4F2}");
+            one.setFieldPad(3, 7);
+            one.setFieldWidth(3, 9);
+            one.setAddAfter(3, ";");
+            opts.gx_streamOut2.dataStreamConfig.StreamEndToken = "#";
+            opts.saveREG();
+
+            dvrOptions back = new dvrOptions(INSTANCE);
+            back.loadREG();
+            one = back.gx_streamOut1.dataStreamConfig;
+            streamConfig two = back.gx_streamOut2.dataStreamConfig;
+            Assert.Equal("$A|True|True|<|${I2F01:S4F2}|7|9|;|", one.StreamStartToken + "|" + one.StreamEndAddCRLF + "|" + one.StreamLogEnabled + "|" + one.getAddBefore(3) + "|" + one.getSrcField(3) + "|" + one.getFieldPad(3) + "|" + one.getFieldWidth(3) + "|" + one.getAddAfter(3) + "|" + one.StreamEndToken);
+            Assert.Equal("|#|None", two.StreamStartToken + "|" + two.StreamEndToken + "|" + two.getSrcField(3));
+        }
+
+        [Fact]
+        public void OutputTestButtonOpensTheOutputAndSendsInput1sFieldsAndStopBlanksTheLine()
+        {
+            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                receiver.Client.ReceiveTimeout = 5000;
+                dvrOptions opts = new dvrOptions(INSTANCE);
+                opts.loadREG();
+                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
+                streamConfig s = opts.gx_streamOut1.dataStreamConfig;
+                s.StreamStartToken = "$T,";
+                s.StreamEndAddCRLF = true;
+                s.setSrcField(0, "${I1F01}/${I3F01}");
+                opts.saveREG();
+
+                TELNEREXForm form = null;
+                ManualResetEvent shown = new ManualResetEvent(false);
+                Thread ui = new Thread(delegate ()
+                {
+                    form = new TELNEREXForm(false, INSTANCE);
+                    form.Shown += delegate { shown.Set(); };
+                    Application.Run(form);
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+                Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
+                try
+                {
+                    click(form, "btn_testOut1_Click");
+                    // the start's empty line, then TEST's line from input 1's (still empty) bag
+                    Assert.Equal("$T,\r\n", receive(receiver));
+                    Assert.Equal("$T,/NOT AVAILABLE\r\n", receive(receiver));
+                    Assert.True(onUi(form, delegate { return control<Button>(form, "btn_stopOutput").Enabled && !control<Button>(form, "btn_runOutput").Enabled; }));
+                    DateTime until = DateTime.Now.AddSeconds(10);
+                    while (onUi(form, delegate { return form.sle_out_raw1.Text; }) != "$T,/NOT AVAILABLE\r\n" && DateTime.Now < until) Thread.Sleep(100);
+                    Assert.Equal("$T,/NOT AVAILABLE\r\n", onUi(form, delegate { return form.sle_out_raw1.Text; }));
+
+                    click(form, "btn_stopOutput_Click");
+                    Assert.Equal("$T,\r\n", receive(receiver));
+                    until = DateTime.Now.AddSeconds(10);
+                    while (form.ix_outputs[0].isOpen && DateTime.Now < until) Thread.Sleep(100);
+                    Assert.False(form.ix_outputs[0].isOpen);
+                }
+                finally
+                {
+                    click(form, "exitToolStripMenuItem_Click");
+                    Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
+                }
+            }
+        }
+
+        private static string receive(UdpClient receiver)
+        {
+            IPEndPoint from = null;
+            return Encoding.UTF8.GetString(receiver.Receive(ref from));
+        }
+
+        private static T control<T>(Form form, string name)
+        {
+            return (T)typeof(TELNEREXForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+        }
+
+        private static T onUi<T>(Form form, Func<T> f)
+        {
+            return (T)form.Invoke(f);
+        }
+
+        private static void click(Form form, string handler)
+        {
+            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            IAsyncResult r = form.BeginInvoke(new MethodInvoker(delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); }));
+            Assert.True(r.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)), handler + " did not return");
+            form.EndInvoke(r);
+        }
+    }
+}
