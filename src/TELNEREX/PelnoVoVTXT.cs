@@ -297,7 +297,7 @@ namespace TELNEREX
                 m_hSdk_shm = new PelnoVo.dngSHM_instance();
                 // On success m_hSdk takes the value 998, which every later method checks to route
                 // calls to the SHM instance instead of the native SDK.
-                if (m_hSdk_shm.open(m_device, 2, m_overlay_width, m_overlay_width))
+                if (m_hSdk_shm.open(m_device, 2, m_overlay_width, m_overlay_height))
                     m_hSdk = 998;
                 else
                 {
