@@ -61,7 +61,8 @@ namespace TELNEREX
 			ib_setupShowing = false;
 			panel_setup.Visible = false;
 
-			// a new size "W x H" re-lays the editor out as the configure form does
+			// a new size "W x H" re-opens the device and re-lays the editor out as the configure
+			// form does
 			string[] size = ddlb_setup_overlaySize.Text.ToLower().Split('x');
 			int width, height;
 			if (size.Length == 2 && int.TryParse(size[0].Trim(), out width) && int.TryParse(size[1].Trim(), out height)
@@ -74,6 +75,8 @@ namespace TELNEREX
 					m_overlay.overlayWidth = width;
 					m_overlay.overlayHeight = height;
 					m_overlay.save();
+					// the device setter re-opens an enabled overlay with the new size
+					m_overlay.overlayDevice = m_overlay.overlayDevice;
 					wf_configureClosed(this);
 				}
 			}
@@ -94,6 +97,29 @@ namespace TELNEREX
 			catch (FormatException)
 			{
 				return false;
+			}
+		}
+
+		// a grid row's width: its columns in its fixed-pitch font, plus the 3px margins each side
+		// (the measure of 2n less that of n columns drops the text renderer's own padding)
+		private static int cf_gridRowWidth(int a_cols, Font a_font)
+		{
+			return TextRenderer.MeasureText(new string('0', 2 * a_cols), a_font).Width
+				- TextRenderer.MeasureText(new string('0', a_cols), a_font).Width + 6;
+		}
+
+		// The ruler shows one digit per column in the grid's font, so when wf_configureClosed
+		// changes the columns or the font, the fixed-size rows (and the row numbers) take its new
+		// size, as auto-sized rows would, before the column scale is read from label0.Width.
+		private void label_X_Changed(object sender, EventArgs e)
+		{
+			if (m_line == null)
+				return;
+			Size l_size = new Size(cf_gridRowWidth(label_X.Text.Length, label_X.Font), label_X.PreferredHeight);
+			for (int i = 0; i < 59; i++)
+			{
+				m_line[i].Size = l_size;
+				m_labels[i].Height = l_size.Height;
 			}
 		}
 

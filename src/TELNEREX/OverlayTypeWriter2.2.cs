@@ -33,7 +33,7 @@ namespace TELNEREX
             // name, ending in "ovl".
             if (m_currentOverlayTextFilename == "")
                 m_currentOverlayTextFilename = qsrTools.dirname(m_overlay.currentFilename)
-                                            + qsrTools.basename(m_overlay.currentFilename).Remove(m_overlay.currentFilename.Length - 4) + "ovl";
+                                            + qsrTools.basename(m_overlay.currentFilename).Remove(qsrTools.basename(m_overlay.currentFilename).Length - 4) + "ovl";
             System.Drawing.Font a_font;
             // A missing font does not stop the form from opening. The user is warned and the form
             // carries on.

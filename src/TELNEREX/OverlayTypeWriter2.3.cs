@@ -573,7 +573,7 @@ namespace TELNEREX {
                                 if(ix_staticLogo10 != null)
                                     ix_staticLogo10.Visible = false;
                             }
-                            if(i == C_OP_FIELD_MOVE) {
+                            else if(i == C_OP_FIELD_MOVE) {
                                 if(ix_staticLogo11 != null)
                                     ix_staticLogo11.Visible = false;
                             } else {

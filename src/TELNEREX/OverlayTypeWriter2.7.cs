@@ -2559,7 +2559,7 @@ namespace TELNEREX
 						if (m_overlay.isOverlayShm)
 							m_overlay.updateLine(ii_cursorY, m_line[ii_cursorY].Text);
 						else
-							m_overlay.writeLine(ii_cursorX, ii_cursorY, keyChar);
+							m_overlay.writeLine(ii_cursorX, ii_cursorY, ib_insertMode ? m_line[ii_cursorY].Text.Substring(ii_cursorX) : keyChar);
 					}
 
 					// wrap to the next line at the end of the line

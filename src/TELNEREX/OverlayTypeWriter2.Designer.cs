@@ -33,12 +33,12 @@ namespace TELNEREX
             // The grid rows are fixed-size labels (Mono's auto-size drops trailing spaces, and the
             // code takes the column scale from label0.Width). Their width is the overlay's columns
             // in the fixed-pitch font that the constructor picks for that width (11pt under 66
-            // columns, 9pt under 105, else 6pt) plus the 3px margins the scale leaves out.
+            // columns, 9pt under 105, else 6pt) plus the 3px margins the scale leaves out; they are
+            // re-sized with the ruler label_X (label_X_Changed).
             int l_cols = m_overlay.overlayWidth;
             float l_fontSize = (l_cols < 66) ? 11 : ((l_cols < 105) ? 9 : 6);
             System.Drawing.Font l_gridFont = new System.Drawing.Font("Lucida Sans Typewriter", l_fontSize, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            int l_gridWidth = TextRenderer.MeasureText(new string('0', 2 * l_cols), l_gridFont).Width
-                            - TextRenderer.MeasureText(new string('0', l_cols), l_gridFont).Width + 6;
+            int l_gridWidth = cf_gridRowWidth(l_cols, l_gridFont);
 
             this.label_X = new System.Windows.Forms.Label();
             this.label_X.AutoSize = true;
@@ -394,6 +394,9 @@ namespace TELNEREX
                 l_lines[i].MouseMove += new System.Windows.Forms.MouseEventHandler(this.background_MouseMove);
                 l_lines[i].MouseUp += new System.Windows.Forms.MouseEventHandler(this.background_MouseUp);
             }
+            // the rows follow the ruler when wf_configureClosed changes the columns or the font
+            this.label_X.TextChanged += new System.EventHandler(this.label_X_Changed);
+            this.label_X.FontChanged += new System.EventHandler(this.label_X_Changed);
             //
             // row numbers vl1..vl59, left of the grid and level with its rows
             //
