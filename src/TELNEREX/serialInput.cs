@@ -541,6 +541,7 @@ namespace TELNEREX
                         m_ipEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(_IPDataReceived);
 
                         m_ipClient.ReceiveAsync(m_ipEventArgs);
+                        m_bSerialOpen = true;
                     }
                 }
                 else
@@ -1281,7 +1282,7 @@ namespace TELNEREX
                 m_LB_writeIndex = 0;
             }
 
-            aBuffer.CopyTo(m_lineBuffer, m_LB_writeIndex);
+            System.Buffer.BlockCopy(aBuffer, 0, m_lineBuffer, m_LB_writeIndex, nBytes);
 
             m_LB_writeIndex += nBytes;
 
@@ -1426,7 +1427,7 @@ namespace TELNEREX
                                     }
                                     ic_vtxt_cmdbuf[4] = (byte)0; // TERMINATE STRING
 
-                                    switch (ic_vtxt_cmdbuf.ToString())
+                                    switch (System.Text.Encoding.ASCII.GetString(ic_vtxt_cmdbuf, 0, 4))
                                     {
                                         case "{A17":
                                         case "{A19":        // Start New Overlay : Clear Overlay
@@ -1548,7 +1549,7 @@ namespace TELNEREX
                                 m_LB_readIndex++;
                                 ib_vtxt_inCommand = true;
                                 il_vtxt_cmdbuf_nChar = 1;
-                                ic_vtxt_cmdbuf[1] = 0x7B;
+                                ic_vtxt_cmdbuf[0] = 0x7B;
                                 if (m_LB_readIndex <= m_LB_writeIndex)
                                     bRestart = true;
                                 break;
@@ -1556,7 +1557,7 @@ namespace TELNEREX
                                 m_LB_readIndex++;
                                 ib_vtxt_inCommand = true;
                                 il_vtxt_cmdbuf_nChar = 1;
-                                ic_vtxt_cmdbuf[1] = 0x07;
+                                ic_vtxt_cmdbuf[0] = 0x07;
                                 if (m_LB_readIndex <= m_LB_writeIndex)
                                     bRestart = true;
                                 break;
@@ -1566,7 +1567,7 @@ namespace TELNEREX
                                 {
                                     ib_vtxt_inCommand = true;
                                     il_vtxt_cmdbuf_nChar = 1;
-                                    ic_vtxt_cmdbuf[1] = 0x1B;
+                                    ic_vtxt_cmdbuf[0] = 0x1B;
                                     bRestart = true;
                                 }
                                 break;
@@ -1884,13 +1885,6 @@ namespace TELNEREX
                                 else
                                 {
                                     Console.WriteLine("GOT: " + System.Text.Encoding.UTF8.GetString(lBuffer, 0, lLen));
-                                }
-
-                                if (onSerialAvailable != null)
-                                {   // Pass buffer to the next filter in chain
-                                    int nClients = onSerialAvailable.GetInvocationList().Length;
-                                    Console.WriteLine("PASS2FILTER: NumberOfRegisteredFilters=" + nClients.ToString());
-                                    onSerialAvailable(lBuffer, lLen);
                                 }
 
                                 lLen = 4096;
@@ -2380,7 +2374,7 @@ namespace TELNEREX
 
         private bool matchToken(byte[] aBuffer, int nBytes, string aStartToken)
         {
-            string strCheck = System.Text.Encoding.UTF8.GetString(aBuffer);
+            string strCheck = System.Text.Encoding.UTF8.GetString(aBuffer, 0, nBytes);
             if (aStartToken.Length == 0)
                 return true;                // No StartToken Configured, take any data
 
