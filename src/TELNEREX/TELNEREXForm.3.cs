@@ -72,7 +72,7 @@ namespace TELNEREX {
                 // Update display
                 if (m_MSTinfo != null) {
                     sle_path.Text = m_MSTinfo.szRecPath;
-                    sle_filename.Text = m_MSTinfo.szRecTemplate;
+                    sle_filename.Text = m_MSTinfo.szRecFilename;
                     sle_duration.Text = tc2string(m_MSTinfo.dwRecTimecode);
                     sle_fileDuration.Text = tc2string((int)m_MSTinfo.dRecFileTimecode);
                     sle_fileSplit.Text = m_MSTinfo.dwRecFileDuration.ToString();
