@@ -189,7 +189,9 @@ namespace TELNEREX
                         cbx_ip_listener.Checked = false;
                         sle_ip_address.Enabled = true;
                     }
-                    if (sle_serialPort.Text.StartsWith("TCP://"))
+                    // The stored port decides: on Reset the address handlers above have already
+                    // rewritten sle_serialPort with the protocol shown before.
+                    if (ix_serialConfig.serialConfig.serialPort.StartsWith("TCP://"))
                     {
                         rb_proto_udp.Checked = false;
                         rb_proto_tcp.Checked = true;
