@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -19,41 +18,14 @@ namespace TELNEREX.Tests
         private const string OVERLAY = "ChanTest";
         private const string LINE = "$GPX,123.4,1.25\r\n";
 
-        public ChannelTests()
-        {
-            removeKeys();
-        }
-
-        public void Dispose()
-        {
-            removeKeys();
-        }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + OVERLAY, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + OVERLAY + ".BAK", false);
-        }
-
-        private static int freePort(bool tcp)
-        {
-            if (tcp)
-            {
-                TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-                l.Start();
-                int port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
-                return port;
-            }
-            using (UdpClient u = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-                return ((IPEndPoint)u.Client.LocalEndPoint).Port;
-        }
+        public ChannelTests() { removeKeys(OVERLAY); }
+        public void Dispose() { removeKeys(OVERLAY); }
 
         // Input 1 on TCP://0.0.0.0:<port>: field 1 is the 2nd comma field, field 2 is computed
         // by Python from the 3rd. Returns the input's bag after one line from a loopback client.
         private static qsrPropertyBag feedInput(dvrOptions opts)
         {
-            int port = freePort(true);
+            int port = freeTcpPort();
             opts.gx_serialIn1.serialConfig.serialPort = "TCP://0.0.0.0:" + port;
             blockConfig block = opts.gx_blockIn1.dataBlockConfig;
             block.setFieldName(0, "HDG");
@@ -72,13 +44,8 @@ namespace TELNEREX.Tests
             Assert.Equal(serialInput.serialResult.Success, input.Open());
             try
             {
-                using (TcpClient client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    byte[] line = Encoding.ASCII.GetBytes(LINE);
-                    client.GetStream().Write(line, 0, line.Length);
+                using (sendTcp(port, LINE))
                     Assert.True(got.WaitOne(TimeSpan.FromSeconds(15)), "no block from the input");
-                }
             }
             finally
             {
@@ -87,17 +54,10 @@ namespace TELNEREX.Tests
             return bag;
         }
 
-        private static dvrOptions loadOptions()
-        {
-            dvrOptions opts = new dvrOptions(OVERLAY);
-            opts.loadREG();
-            return opts;
-        }
-
         [Fact]
         public void TcpInputPutsSeparatedAndPythonFieldsInItsBag()
         {
-            qsrPropertyBag bag = feedInput(loadOptions());
+            qsrPropertyBag bag = feedInput(options(OVERLAY));
 
             Assert.Equal("123.4", bag.query("I1F01 HDG", "", false));
             Assert.Equal("2.5", bag.query("I1F02 SPD2", "", false));
@@ -109,13 +69,12 @@ namespace TELNEREX.Tests
         [Fact]
         public void UdpOutputSendsTheLineBuiltFromTheInputBag()
         {
-            dvrOptions opts = loadOptions();
+            dvrOptions opts = options(OVERLAY);
             qsrPropertyBag bag = feedInput(opts);
 
-            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            int port;
+            using (UdpClient receiver = udpReceiver(out port))
             {
-                int port = ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
-                receiver.Client.ReceiveTimeout = 5000;
                 opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + port;
                 streamConfig stream = opts.gx_streamOut1.dataStreamConfig;
                 stream.StreamStartToken = "$OUT,";
@@ -133,14 +92,7 @@ namespace TELNEREX.Tests
                     output.dataUpdate(1, ref bag, false);
                     // the worker first sends a forced block of empty fields, then the data
                     string expected = "$OUT,HDG=123.4;SPD=2.5*\r\n";
-                    string last = "";
-                    DateTime until = DateTime.Now.AddSeconds(10);
-                    while (last != expected && DateTime.Now < until)
-                    {
-                        IPEndPoint from = null;
-                        last = Encoding.UTF8.GetString(receiver.Receive(ref from));
-                    }
-                    Assert.Equal(expected, last);
+                    Assert.Equal(expected, receiveUntil(receiver, last => last == expected, 10));
                 }
                 finally
                 {
@@ -152,7 +104,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void OptionsSavedAreReadBackFromTheRegistry()
         {
-            dvrOptions opts = loadOptions();
+            dvrOptions opts = options(OVERLAY);
             opts.startX = 321;
             opts.gl_powerOnHours = 5000000000L;
             opts.tcpEcho = false;
@@ -161,7 +113,7 @@ namespace TELNEREX.Tests
             opts.gx_blockIn2.dataBlockConfig.FieldSeparator = "\t";  // blank text: Mono's registry keeps it only as bytes
             opts.saveREG();
 
-            dvrOptions back = loadOptions();
+            dvrOptions back = options(OVERLAY);
             Assert.Equal(321, back.startX);
             Assert.Equal(5000000000L, back.gl_powerOnHours);
             Assert.False(back.tcpEcho);
@@ -173,14 +125,14 @@ namespace TELNEREX.Tests
         [Fact]
         public void BackupLeftInUseWinsOverTheMainKeyOnceThenIsCleared()
         {
-            dvrOptions opts = loadOptions();
+            dvrOptions opts = options(OVERLAY);
             opts.startX = 1;
             opts.saveREG();
             opts.saveRegBackup();
             opts.startX = 2;
             opts.saveREG();
 
-            Assert.Equal(1, loadOptions().startX);
+            Assert.Equal(1, options(OVERLAY).startX);
             string bak = "Software\\PelnoVo\\TELNEREX-" + OVERLAY + ".BAK";
             Assert.Null(Registry.CurrentUser.OpenSubKey(bak).GetValue("bInUse"));
         }
@@ -188,7 +140,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void InputTemplateSavedFromOneInputLoadsIntoAnother()
         {
-            dvrOptions opts = loadOptions();
+            dvrOptions opts = options(OVERLAY);
             blockConfig block = opts.gx_blockIn1.dataBlockConfig;
             block.FieldSeparator = " ";
             block.BlockEndToken = "\u0003";

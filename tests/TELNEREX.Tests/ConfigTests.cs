@@ -1,5 +1,4 @@
 using System.IO;
-using Microsoft.Win32;
 using Xunit;
 
 namespace TELNEREX.Tests
@@ -12,7 +11,6 @@ namespace TELNEREX.Tests
         [Fact]
         public void ConfigurationFileSavedAndLoadedBackRestoresTheSettings()
         {
-            string ls_key = new dvrOptions(C_NAME).REGISTRY_BASE;
             string ls_file = Path.Combine(Path.GetTempPath(), "cfgtest.telnerex");
             TELNEREXForm lx_form = null;
             try
@@ -43,8 +41,7 @@ namespace TELNEREX.Tests
             {
                 if (lx_form != null) lx_form.Dispose();
                 File.Delete(ls_file);
-                Registry.CurrentUser.DeleteSubKeyTree(ls_key, false);
-                Registry.CurrentUser.DeleteSubKeyTree(ls_key + ".BAK", false);
+                FormHost.removeKeys(C_NAME);
             }
         }
 

@@ -4,8 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -17,15 +17,8 @@ namespace TELNEREX.Tests
     {
         private const string INSTANCE = "InParseTest";
 
-        public InputParsingTests() { removeKeys(); }
-
-        public void Dispose() { removeKeys(); }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
-        }
+        public InputParsingTests() { removeKeys(INSTANCE); }
+        public void Dispose() { removeKeys(INSTANCE); }
 
         private static blockConfig newBlock()
         {
@@ -72,13 +65,6 @@ namespace TELNEREX.Tests
                 lock (blocks) blocks.Add(Encoding.ASCII.GetString(data, 0, len) + "|" + props.dump());
             };
             return blocks;
-        }
-
-        private static bool waitFor(Func<bool> done)
-        {
-            DateTime until = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < until) Thread.Sleep(50);
-            return done();
         }
 
         // as the TEST button injects, with time for the worker to cut every block
@@ -167,14 +153,14 @@ namespace TELNEREX.Tests
                 // CR LF, ESC [ A (cursor up), CR, BEL with its flag byte (skipped)
                 byte[] data = Encoding.ASCII.GetBytes("HELLO\r\nWORLD\u001b[A\rX\u00071Q");
                 input.injectSerialTestData(data, data.Length);
-                Assert.True(waitFor(() => input.getOverlay().fb.extract(0, 0, 19) == "XQLLO"));
+                Assert.True(waitFor(() => input.getOverlay().fb.extract(0, 0, 19) == "XQLLO", 10));
                 input.scanOverlay();
                 Assert.Equal("\0\0|I4F01 R0=XQLLO\r\nI4F02 R1=ORL\r\n", blocks[0]);
 
                 // {A17 starts a new overlay: grid cleared, cursor home
                 data = Encoding.ASCII.GetBytes("{A17NEW");
                 input.injectSerialTestData(data, data.Length);
-                Assert.True(waitFor(() => input.getOverlay().fb.extract(0, 0, 19) == "NEW"));
+                Assert.True(waitFor(() => input.getOverlay().fb.extract(0, 0, 19) == "NEW", 10));
                 Assert.Equal("", input.getOverlay().fb.extract(1, 0, 19));
             }
             finally { input.shutdown(true); }
@@ -210,7 +196,7 @@ namespace TELNEREX.Tests
                         peer.GetStream().Write(data, 0, data.Length);
                         Thread.Sleep(300);
                     }
-                    Assert.True(waitFor(() => blocks1.Count == 2 && blocks2.Count == 2));
+                    Assert.True(waitFor(() => blocks1.Count == 2 && blocks2.Count == 2, 10));
                     Thread.Sleep(500);
                 }
                 Assert.Equal(new[] { "$A,1|I1F01 V=1\r\n", "$A,4|I1F01 V=4\r\n" }, blocks1);
@@ -237,7 +223,7 @@ namespace TELNEREX.Tests
                 for (int i = 0; i < 700; i++) Assert.True(input.injectSerialTestData(chunk, 100));
                 byte[] line = Encoding.ASCII.GetBytes("\r\n$F,8\r\n");
                 input.injectSerialTestData(line, line.Length);
-                Assert.True(waitFor(() => blocks.Count > 0));
+                Assert.True(waitFor(() => blocks.Count > 0, 10));
                 Assert.Equal("8", input.getPropertyBag().query("I2F01 V", "?"));
             }
             finally { input.shutdown(true); }
@@ -248,10 +234,7 @@ namespace TELNEREX.Tests
         {
             foreach (bool echo in new[] { true, false })
             {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int portNo = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                int portNo = freeTcpPort();
                 serialConfig port = new serialConfig();
                 port.serialPort = "TCP://0.0.0.0:" + portNo;
                 serialInput input = new serialInput(1, port, newBlock(), echo);
@@ -259,11 +242,9 @@ namespace TELNEREX.Tests
                 Assert.Equal(serialInput.serialResult.Success, input.Open());
                 try
                 {
-                    using (TcpClient client = new TcpClient())
+                    using (TcpClient client = sendTcp(portNo, "$E,1\r\n"))
                     {
-                        client.Connect(IPAddress.Loopback, portNo);
-                        client.GetStream().Write(Encoding.ASCII.GetBytes("$E,1\r\n"), 0, 6);
-                        Assert.True(waitFor(() => blocks.Count == 1));
+                        Assert.True(waitFor(() => blocks.Count == 1, 10));
                         Thread.Sleep(200);
                         byte[] back = new byte[64];
                         int n = client.Available > 0 ? client.GetStream().Read(back, 0, back.Length) : 0;
@@ -277,8 +258,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void InputConfigsAreSavedAndLoadedWithTheirDefaults()
         {
-            dvrOptions opts = new dvrOptions(INSTANCE);
-            opts.loadREG();
+            dvrOptions opts = options(INSTANCE);
             Assert.Equal(4, opts.gx_blockIn4.dataBlockConfig.getFieldSrcId(3));   // unset slot n: source field n+1
 
             blockConfig block = opts.gx_blockIn2.dataBlockConfig;
@@ -299,8 +279,7 @@ namespace TELNEREX.Tests
             port.sFlowControl = serialConfig.string2flowControl("Hardware");
             opts.saveREG();
 
-            dvrOptions back = new dvrOptions(INSTANCE);
-            back.loadREG();
+            dvrOptions back = options(INSTANCE);
             blockConfig b = back.gx_blockIn2.dataBlockConfig;
             Assert.Equal(new object[] { 2, 40, 12, "\u001b[", "\u0003\r", 250d, false, true, true },
                          new object[] { b.SourceType, b.ovl_width, b.ovl_height, b.BlockStartToken, b.BlockEndToken, b.BlockEndTimeout, b.BlockUseStartToken, b.BlockStripStartToken, b.FieldUseFixedWidth });

@@ -2,9 +2,9 @@ using System;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using PelnoVoGUI;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -17,90 +17,19 @@ namespace TELNEREX.Tests
     {
         private const string INSTANCE = "InSetupTest";
 
-        public InputSetupTests()
-        {
-            removeKeys();
-        }
-
-        public void Dispose()
-        {
-            removeKeys();
-        }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
-        }
-
-        // as Program.Main does, on a UI thread of its own
-        private static TELNEREXForm startForm(out Thread ui)
-        {
-            TELNEREXForm form = null;
-            ManualResetEvent shown = new ManualResetEvent(false);
-            ui = new Thread(delegate ()
-            {
-                form = new TELNEREXForm(false, INSTANCE);
-                form.Shown += delegate { shown.Set(); };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
-            return form;
-        }
-
-        private static bool exitForm(TELNEREXForm form, Thread ui)
-        {
-            MethodInfo exit = typeof(TELNEREXForm).GetMethod("exitToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic);
-            form.BeginInvoke(new MethodInvoker(delegate { exit.Invoke(form, new object[] { null, EventArgs.Empty }); }));
-            return ui.Join(TimeSpan.FromSeconds(30));
-        }
-
-        private static T onUi<T>(Form form, Func<T> f)
-        {
-            return (T)form.Invoke(f);
-        }
-
-        // A click that may open a modal dialog, so it is not waited for.
-        private static void startClick(Form form, Control parent, string button)
-        {
-            form.BeginInvoke(new MethodInvoker(delegate { ((Button)parent.Controls.Find(button, true)[0]).PerformClick(); }));
-        }
-
-        private static T find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        private static SerialInputSetup2 waitForSetup(Form form)
-        {
-            DateTime until = DateTime.Now.AddSeconds(15);
-            while (DateTime.Now < until)
-            {
-                SerialInputSetup2 dialog = onUi(form, delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f is SerialInputSetup2 && f.Visible) return (SerialInputSetup2)f;
-                    return null;
-                });
-                if (dialog != null) return dialog;
-                Thread.Sleep(100);
-            }
-            throw new TimeoutException("SerialInputSetup2 not shown");
-        }
+        public InputSetupTests() { removeKeys(INSTANCE); }
+        public void Dispose() { removeKeys(INSTANCE); }
 
         [Fact]
         public void ApplyStoresTcpListenerAndSeparatorInInput2Config()
         {
             Thread ui;
-            TELNEREXForm form = startForm(out ui);
+            TELNEREXForm form = startForm(INSTANCE, out ui);
             bool closed = false;
             try
             {
                 startClick(form, form, "btn_setup2");
-                SerialInputSetup2 setup = waitForSetup(form);
+                SerialInputSetup2 setup = waitForDialog<SerialInputSetup2>(form);
                 Assert.Equal("TELNEREX Input Configuration [ INPUT 2 ]", onUi(form, delegate { return setup.Text; }));
                 onUi(form, delegate
                 {
@@ -115,14 +44,12 @@ namespace TELNEREX.Tests
                 // Apply with changes pending keeps the dialog open
                 Assert.True(onUi(form, delegate { return setup.Visible; }));
 
-                dvrOptions saved = new dvrOptions(INSTANCE);
-                saved.loadREG();
+                dvrOptions saved = options(INSTANCE);
                 Assert.Equal("TCP://0.0.0.0:47123", saved.gx_serialIn2.serialConfig.serialPort);
                 Assert.Equal(";", saved.gx_blockIn2.dataBlockConfig.FieldSeparator);
 
                 startClick(form, setup, "btn_close");
-                DateTime until = DateTime.Now.AddSeconds(15);
-                while (onUi(form, delegate { return setup.Visible; }) && DateTime.Now < until) Thread.Sleep(100);
+                waitFor(() => !onUi(form, delegate { return setup.Visible; }));
                 Assert.StartsWith("Input 2 [TCP://0.0.0.0:47123:", onUi(form, delegate { return form.gb_input2.Text; }));
             }
             finally
@@ -135,55 +62,46 @@ namespace TELNEREX.Tests
         [Fact]
         public void CellEditorCommitsOnEnterCancelsOnEscAndCanBeVetoed()
         {
-            Exception failure = null;
-            Thread t = new Thread(delegate ()
+            onSta(delegate
             {
-                try
+                using (Form f = new Form())
                 {
-                    using (Form f = new Form())
-                    {
-                        ListViewEx lv = new ListViewEx();
-                        lv.View = View.Details;
-                        lv.Columns.Add("Line", 40);
-                        lv.Columns.Add("Data", 120);
-                        lv.Items.Add(new ListViewItem(new string[] { "0", "DEPTH" }));
-                        lv.SetBounds(0, 0, 200, 100);
-                        TextBox editor = new TextBox();
-                        editor.Visible = false;
-                        f.Controls.Add(lv);
-                        f.Controls.Add(editor);
-                        lv.SubItemEndEditing += delegate (object s, SubItemEndEditingEventArgs e) { if (e.DisplayText == "bad") e.Cancel = true; };
-                        f.Show();
-                        Application.DoEvents();
-                        MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
-                        ListViewItem item = lv.Items[0];
+                    ListViewEx lv = new ListViewEx();
+                    lv.View = View.Details;
+                    lv.Columns.Add("Line", 40);
+                    lv.Columns.Add("Data", 120);
+                    lv.Items.Add(new ListViewItem(new string[] { "0", "DEPTH" }));
+                    lv.SetBounds(0, 0, 200, 100);
+                    TextBox editor = new TextBox();
+                    editor.Visible = false;
+                    f.Controls.Add(lv);
+                    f.Controls.Add(editor);
+                    lv.SubItemEndEditing += delegate (object s, SubItemEndEditingEventArgs e) { if (e.DisplayText == "bad") e.Cancel = true; };
+                    f.Show();
+                    Application.DoEvents();
+                    MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                    ListViewItem item = lv.Items[0];
 
-                        lv.StartEditing(editor, item, 1);
-                        Assert.True(editor.Visible);
-                        Assert.Equal("DEPTH", editor.Text);
-                        editor.Text = "X";
-                        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Escape) });
-                        Assert.False(editor.Visible);
-                        Assert.Equal("DEPTH", item.SubItems[1].Text);
+                    lv.StartEditing(editor, item, 1);
+                    Assert.True(editor.Visible);
+                    Assert.Equal("DEPTH", editor.Text);
+                    editor.Text = "X";
+                    keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Escape) });
+                    Assert.False(editor.Visible);
+                    Assert.Equal("DEPTH", item.SubItems[1].Text);
 
-                        lv.StartEditing(editor, item, 1);
-                        editor.Text = "bad";
-                        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
-                        Assert.Equal("DEPTH", item.SubItems[1].Text);
+                    lv.StartEditing(editor, item, 1);
+                    editor.Text = "bad";
+                    keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
+                    Assert.Equal("DEPTH", item.SubItems[1].Text);
 
-                        lv.StartEditing(editor, item, 1);
-                        editor.Text = "SPEED";
-                        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
-                        Assert.False(editor.Visible);
-                        Assert.Equal("SPEED", item.SubItems[1].Text);
-                    }
+                    lv.StartEditing(editor, item, 1);
+                    editor.Text = "SPEED";
+                    keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
+                    Assert.False(editor.Visible);
+                    Assert.Equal("SPEED", item.SubItems[1].Text);
                 }
-                catch (Exception ex) { failure = ex; }
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "editor test hung");
-            if (failure != null) throw new Exception("cell editing", failure);
         }
     }
 }

@@ -8,8 +8,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -32,49 +32,25 @@ namespace TELNEREX.Tests
         [DllImport("dngMSTsdk.dll")] private static extern int dngTELNEREX_setDVRIsValid(IntPtr h, int bIsValid);
         [DllImport("dngMSTsdk.dll")] private static extern int dngTELNEREX_setDVRState(IntPtr h, int bRec, int recNo, int recTc, string recFile, double d1, int bClip, int clipNo, string clipFile, double d2, int stillNo, string still);
 
-        public NexusRequestTests() { removeKeys(); }
+        public NexusRequestTests() { removeKeys(INSTANCE); }
 
         public void Dispose()
         {
             if (client != null) client.Close();
-            if (form != null)
-            {
-                click("exitToolStripMenuItem_Click", false);
-                ui.Join(TimeSpan.FromSeconds(30));
-            }
-            removeKeys();
+            if (form != null) exitForm(form, ui);
+            removeKeys(INSTANCE);
             if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
             if (Directory.Exists(tmp + "-project")) Directory.Delete(tmp + "-project", true);
-        }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
         }
 
         // The main window as Program starts it; the listener opened on a free loopback port; connected.
         private void start(bool remote)
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-
-            ManualResetEvent shown = new ManualResetEvent(false);
-            ui = new Thread(delegate ()
-            {
-                form = new TELNEREXForm(remote, INSTANCE);
-                form.Shown += delegate { shown.Set(); };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
-            onUI(() => box("sle_nexusIP").Text = "127.0.0.1");
-            onUI(() => box("sle_nexusCH1port").Text = port.ToString());
-            click("btn_nexusOpen_Click");
+            port = freeTcpPort();
+            form = startForm(INSTANCE, out ui, remote);
+            onUi(form, () => field<TextBox>(form, "sle_nexusIP").Text = "127.0.0.1");
+            onUi(form, () => field<TextBox>(form, "sle_nexusCH1port").Text = port.ToString());
+            click(form, "btn_nexusOpen_Click");
             connect();
         }
 
@@ -84,20 +60,7 @@ namespace TELNEREX.Tests
             s = client.GetStream();
         }
 
-        private object member(string name) { return typeof(TELNEREXForm).GetField(name, NP).GetValue(form); }
-
-        private TextBoxBase box(string name) { return (TextBoxBase)member(name); }
-        private T onUI<T>(Func<T> f) { return (T)form.Invoke(f); }
-        private void onUI(Action f) { form.Invoke(f); }
-        private string text(string name) { return onUI(() => box(name).Text); }
-        private bool isChecked(string name) { return onUI(() => ((RadioButton)member(name)).Checked); }
-
-        private void click(string handler, bool wait = true)
-        {
-            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, NP);
-            MethodInvoker f = delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); };
-            if (wait) form.Invoke(f); else form.BeginInvoke(f);
-        }
+        private bool isChecked(string name) { return onUi(form, () => field<RadioButton>(form, name).Checked); }
 
         private void send(string requests)
         {
@@ -130,10 +93,8 @@ namespace TELNEREX.Tests
         // The listener hands requests to the form from its own thread: wait for the text to show.
         private string await(string name, string expected)
         {
-            DateTime until = DateTime.Now.AddSeconds(10);
-            string t = text(name);
-            while (!t.Contains(expected) && DateTime.Now < until) { Thread.Sleep(20); t = text(name); }
-            return t;
+            waitFor(() => text(form, name).Contains(expected), 10);
+            return text(form, name);
         }
 
         [Fact]
@@ -153,10 +114,10 @@ namespace TELNEREX.Tests
 
             send("<ServerStopMessage />");
             Assert.Equal("Offline", attr(reply("<ServerRequestReply"), "State"));
-            Assert.Contains("Record Stop Requested", text("mle_nexusEvents"));
+            Assert.Contains("Record Stop Requested", text(form, "mle_nexusEvents"));
             Assert.True(isChecked("rb_error"));
 
-            Assert.Equal("ROV1 (45)|Deck 2|08/06/2013 18:41:19.866", text("sle_rov") + "|" + text("sle_device") + "|" + text("sle_surveyTime"));
+            Assert.Equal("ROV1 (45)|Deck 2|08/06/2013 18:41:19.866", text(form, "sle_rov") + "|" + text(form, "sle_device") + "|" + text(form, "sle_surveyTime"));
         }
 
         [Fact]
@@ -193,7 +154,7 @@ namespace TELNEREX.Tests
             send("<ServerChangeRecordFolder RecordFolder=\"" + abs + "\"/><ServerStopMessage/>");
             Assert.Equal(abs, attr(reply("<ServerRequestReply"), "ProjectPath"));
             Assert.True(Directory.Exists(abs));
-            Assert.Contains("Set [Create]RecordFolder=" + abs, text("mle_nexusEvents"));
+            Assert.Contains("Set [Create]RecordFolder=" + abs, text(form, "mle_nexusEvents"));
 
             // a relative folder goes under the first two levels of the current record path
             send("<ServerChangeRecordFolder RecordFolder=\"rec\"/><ServerStopMessage/>");
@@ -203,8 +164,8 @@ namespace TELNEREX.Tests
             Assert.Contains("Set [Exists]RecordFolder=" + tmp + "/rec", await("mle_nexusEvents", "[Exists]"));
 
             // with a fixed project path: under its first two levels, and the replies carry it
-            onUI(() => ((CheckBox)member("cbx_nexus_fixedProjectPath")).Checked = true);
-            onUI(() => box("sle_projectPath").Text = tmp + "-project/day1");
+            onUi(form, () => field<CheckBox>(form, "cbx_nexus_fixedProjectPath").Checked = true);
+            onUi(form, () => field<TextBox>(form, "sle_projectPath").Text = tmp + "-project/day1");
             send("<ServerChangeRecordFolder RecordFolder=\"rec\"/><ServerStopMessage/>");
             Assert.Equal(tmp + "-project/day1", attr(reply("<ServerRequestReply"), "ProjectPath"));
             Assert.True(Directory.Exists(tmp + "-project/rec"), "folder not placed under the fixed project path");
@@ -225,11 +186,11 @@ namespace TELNEREX.Tests
             string values = await("mle_fieldValues", "DEPTH");
             Assert.Matches(@"PN +Top .*= '1&2'", values);
             Assert.Matches(@"DEPTH +Bottom .*= '30 m'", values);
-            Assert.Matches(@"PN +TYPE = Top\r\nDEPTH +TYPE = Bottom", text("mle_availableFields"));
-            string lay = text("mle_overlayLayout");
+            Assert.Matches(@"PN +TYPE = Top\r\nDEPTH +TYPE = Bottom", text(form, "mle_availableFields"));
+            string lay = text(form, "mle_overlayLayout");
             Assert.Matches(@"PN +WIDTH = 0 +XOFF = 0 +YOFF = 3 ", lay);
             Assert.Matches(@"DEPTH +WIDTH = 0 +XOFF = 0 +YOFF = 5 ", lay);
-            Assert.Equal("Dive|10|40|g-1|SD1", text("sle_overlayName") + "|" + text("sle_overlayHeight") + "|" + text("sle_overlayWidth") + "|" + text("sle_overlayGUID") + "|" + text("sle_overlaySource"));
+            Assert.Equal("Dive|10|40|g-1|SD1", text(form, "sle_overlayName") + "|" + text(form, "sle_overlayHeight") + "|" + text(form, "sle_overlayWidth") + "|" + text(form, "sle_overlayGUID") + "|" + text(form, "sle_overlaySource"));
         }
 
         [Fact]
@@ -248,16 +209,16 @@ namespace TELNEREX.Tests
             send("<ServerCapabilitiesMessage Version=\"2.1\"/>");
             Assert.Contains("Version=\"2.1\"", reply("<ServerCapabilitiesReply"));
 
-            click("btn_nexusOpen_Click");
+            click(form, "btn_nexusOpen_Click");
             Assert.Equal("Shutdown", await("sle_nexusConnection", "Shutdown"));
             Assert.True(isChecked("rb_shutdown"));
-            Assert.Equal("OPEN", onUI(() => ((Button)member("btn_nexusOpen")).Text));
-            Assert.Null(member("ix_nexus"));
+            Assert.Equal("OPEN", text(form, "btn_nexusOpen"));
+            Assert.Null(field<object>(form, "ix_nexus"));
 
             // reopened: the panel shows the file being recorded, and a new client is served
-            onUI(() => box("sle_filename").Text = "");
-            click("btn_nexusOpen_Click");
-            Assert.Equal("SD1.ts", text("sle_filename"));
+            onUi(form, () => field<TextBox>(form, "sle_filename").Text = "");
+            click(form, "btn_nexusOpen_Click");
+            Assert.Equal("SD1.ts", text(form, "sle_filename"));
             connect();
             send("<ServerCapabilitiesMessage/>");
             Assert.Contains("Version=\"1.0.0\"", reply("<ServerCapabilitiesReply"));
@@ -267,12 +228,12 @@ namespace TELNEREX.Tests
         public void InRemoteModeTheDvrStateDecidesTheStatusAndHeartbeatReplies()
         {
             start(true);
-            PelnoVo.SyriTixHD.MSTinfo dvr = (PelnoVo.SyriTixHD.MSTinfo)member("m_MSTinfo");
+            PelnoVo.SyriTixHD.MSTinfo dvr = field<PelnoVo.SyriTixHD.MSTinfo>(form, "m_MSTinfo");
             IntPtr h = (IntPtr)typeof(PelnoVo.SyriTixHD.MSTinfo).GetField("m_hSdk", NP).GetValue(dvr);
             dngTELNEREX_setDVRIsValid(h, 1);
 
             // heartbeat: the current status, unless the client has a request pending
-            PelnoVo.NEXUS.nexus_listener nexus = (PelnoVo.NEXUS.nexus_listener)member("ix_nexus");
+            PelnoVo.NEXUS.nexus_listener nexus = field<PelnoVo.NEXUS.nexus_listener>(form, "ix_nexus");
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             using (TcpClient peer = new TcpClient())

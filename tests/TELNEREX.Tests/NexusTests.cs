@@ -1,13 +1,11 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -20,37 +18,8 @@ namespace TELNEREX.Tests
     {
         private const string INSTANCE = "NexusTest";
 
-        public NexusTests()
-        {
-            removeKeys();
-        }
-
-        public void Dispose()
-        {
-            removeKeys();
-        }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
-        }
-
-        private static object member(Form form, string name)
-        {
-            return typeof(TELNEREXForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
-        }
-
-        private static T onUI<T>(Form form, Func<T> f)
-        {
-            return (T)form.Invoke(f);
-        }
-
-        private static void onUI(Form form, string handler)
-        {
-            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            form.Invoke(new MethodInvoker(delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); }));
-        }
+        public NexusTests() { removeKeys(INSTANCE); }
+        public void Dispose() { removeKeys(INSTANCE); }
 
         private static void send(NetworkStream s, string request)
         {
@@ -79,30 +48,16 @@ namespace TELNEREX.Tests
         [Fact]
         public void ListenerOpenedFromTheFormAnswersAndUpdatesThePanel()
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-
-            TELNEREXForm form = null;
-            ManualResetEvent shown = new ManualResetEvent(false);
-            Thread ui = new Thread(delegate ()
-            {
-                form = new TELNEREXForm(false, INSTANCE);
-                form.Shown += delegate { shown.Set(); };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
+            int port = freeTcpPort();
+            Thread ui;
+            TELNEREXForm form = startForm(INSTANCE, out ui);
             try
             {
                 // the licence check keeps it closed
-                Assert.Null(member(form, "ix_nexus"));
-                onUI(form, () => ((TextBox)member(form, "sle_nexusIP")).Text = "127.0.0.1");
-                onUI(form, () => ((TextBox)member(form, "sle_nexusCH1port")).Text = port.ToString());
-                onUI(form, "btn_nexusOpen_Click");
+                Assert.Null(field<object>(form, "ix_nexus"));
+                onUi(form, () => field<TextBox>(form, "sle_nexusIP").Text = "127.0.0.1");
+                onUi(form, () => field<TextBox>(form, "sle_nexusCH1port").Text = port.ToString());
+                click(form, "btn_nexusOpen_Click");
 
                 using (TcpClient client = new TcpClient())
                 {
@@ -119,15 +74,14 @@ namespace TELNEREX.Tests
                     string status = reply(s, "<ServerRequestReply");
                     Assert.Contains("State=\"Offline\"", status);
                     Assert.Contains("Filename=\"SD1.ts\"", status);
-                    Assert.Equal("SD1.ts", onUI(form, () => ((TextBox)member(form, "sle_filename")).Text));
-                    Assert.True(onUI(form, () => ((RadioButton)member(form, "rb_error")).Checked));
-                    Assert.Contains("Record Started : FileName='SD1.ts'", onUI(form, () => ((TextBox)member(form, "mle_nexusEvents")).Text));
+                    Assert.Equal("SD1.ts", text(form, "sle_filename"));
+                    Assert.True(onUi(form, () => field<RadioButton>(form, "rb_error").Checked));
+                    Assert.Contains("Record Started : FileName='SD1.ts'", text(form, "mle_nexusEvents"));
                 }
             }
             finally
             {
-                onUI(form, "exitToolStripMenuItem_Click");
-                Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
+                Assert.True(exitForm(form, ui), "main window did not close");
             }
         }
     }

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -21,14 +20,8 @@ namespace TELNEREX.Tests
     {
         private const string INSTANCE = "OutLineTest";
 
-        public OutputLineTests() { removeKeys(); }
-        public void Dispose() { removeKeys(); }
-
-        private static void removeKeys()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
-        }
+        public OutputLineTests() { removeKeys(INSTANCE); }
+        public void Dispose() { removeKeys(INSTANCE); }
 
         // slots 0.. take the given sources, the rest "None"; no framing unless a test sets it
         private static streamConfig stream(params string[] src)
@@ -180,10 +173,7 @@ namespace TELNEREX.Tests
                 Assert.False(o.isOpen, bad);
             }
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = freeTcpPort();
             HttpListener box = new HttpListener();
             box.Prefixes.Add("http://127.0.0.1:" + port + "/");
             box.Start();
@@ -228,8 +218,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void StreamSettingsOfBothOutputsAreSavedAndLoadedApart()
         {
-            dvrOptions opts = new dvrOptions(INSTANCE);
-            opts.loadREG();
+            dvrOptions opts = options(INSTANCE);
             streamConfig one = opts.gx_streamOut1.dataStreamConfig;
             Assert.Equal("None", one.getSrcField(11));
             Assert.Equal(",", one.getAddAfter(11));
@@ -244,8 +233,7 @@ namespace TELNEREX.Tests
             opts.gx_streamOut2.dataStreamConfig.StreamEndToken = "#";
             opts.saveREG();
 
-            dvrOptions back = new dvrOptions(INSTANCE);
-            back.loadREG();
+            dvrOptions back = options(INSTANCE);
             one = back.gx_streamOut1.dataStreamConfig;
             streamConfig two = back.gx_streamOut2.dataStreamConfig;
             Assert.Equal("$A|True|True|<|${I2F01:S4F2}|7|9|;|", one.StreamStartToken + "|" + one.StreamEndAddCRLF + "|" + one.StreamLogEnabled + "|" + one.getAddBefore(3) + "|" + one.getSrcField(3) + "|" + one.getFieldPad(3) + "|" + one.getFieldWidth(3) + "|" + one.getAddAfter(3) + "|" + one.StreamEndToken);
@@ -255,51 +243,37 @@ namespace TELNEREX.Tests
         [Fact]
         public void OutputTestButtonOpensTheOutputAndSendsInput1sFieldsAndStopBlanksTheLine()
         {
-            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            int outPort;
+            using (UdpClient receiver = udpReceiver(out outPort))
             {
-                receiver.Client.ReceiveTimeout = 5000;
-                dvrOptions opts = new dvrOptions(INSTANCE);
-                opts.loadREG();
-                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
+                dvrOptions opts = options(INSTANCE);
+                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + outPort;
                 streamConfig s = opts.gx_streamOut1.dataStreamConfig;
                 s.StreamStartToken = "$T,";
                 s.StreamEndAddCRLF = true;
                 s.setSrcField(0, "${I1F01}/${I3F01}");
                 opts.saveREG();
 
-                TELNEREXForm form = null;
-                ManualResetEvent shown = new ManualResetEvent(false);
-                Thread ui = new Thread(delegate ()
-                {
-                    form = new TELNEREXForm(false, INSTANCE);
-                    form.Shown += delegate { shown.Set(); };
-                    Application.Run(form);
-                });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-                Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
+                Thread ui;
+                TELNEREXForm form = startForm(INSTANCE, out ui);
                 try
                 {
                     click(form, "btn_testOut1_Click");
                     // the start's empty line, then TEST's line from input 1's (still empty) bag
                     Assert.Equal("$T,\r\n", receive(receiver));
                     Assert.Equal("$T,/NOT AVAILABLE\r\n", receive(receiver));
-                    Assert.True(onUi(form, delegate { return control<Button>(form, "btn_stopOutput").Enabled && !control<Button>(form, "btn_runOutput").Enabled; }));
-                    DateTime until = DateTime.Now.AddSeconds(10);
-                    while (onUi(form, delegate { return form.sle_out_raw1.Text; }) != "$T,/NOT AVAILABLE\r\n" && DateTime.Now < until) Thread.Sleep(100);
+                    Assert.True(onUi(form, delegate { return field<Button>(form, "btn_stopOutput").Enabled && !field<Button>(form, "btn_runOutput").Enabled; }));
+                    waitFor(() => onUi(form, delegate { return form.sle_out_raw1.Text; }) == "$T,/NOT AVAILABLE\r\n", 10);
                     Assert.Equal("$T,/NOT AVAILABLE\r\n", onUi(form, delegate { return form.sle_out_raw1.Text; }));
 
                     click(form, "btn_stopOutput_Click");
                     Assert.Equal("$T,\r\n", receive(receiver));
-                    until = DateTime.Now.AddSeconds(10);
-                    while (form.ix_outputs[0].isOpen && DateTime.Now < until) Thread.Sleep(100);
+                    waitFor(() => !form.ix_outputs[0].isOpen, 10);
                     Assert.False(form.ix_outputs[0].isOpen);
                 }
                 finally
                 {
-                    click(form, "exitToolStripMenuItem_Click");
-                    Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
+                    Assert.True(exitForm(form, ui), "main window did not close");
                 }
             }
         }
@@ -308,24 +282,6 @@ namespace TELNEREX.Tests
         {
             IPEndPoint from = null;
             return Encoding.UTF8.GetString(receiver.Receive(ref from));
-        }
-
-        private static T control<T>(Form form, string name)
-        {
-            return (T)typeof(TELNEREXForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
-        }
-
-        private static T onUi<T>(Form form, Func<T> f)
-        {
-            return (T)form.Invoke(f);
-        }
-
-        private static void click(Form form, string handler)
-        {
-            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            IAsyncResult r = form.BeginInvoke(new MethodInvoker(delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); }));
-            Assert.True(r.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)), handler + " did not return");
-            form.EndInvoke(r);
         }
     }
 }

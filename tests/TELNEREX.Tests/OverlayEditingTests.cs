@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 
 namespace TELNEREX.Tests
@@ -68,7 +67,7 @@ namespace TELNEREX.Tests
                 ov.overlayEnable = false;
                 Directory.Delete(dir, true);
                 File.Delete(SCREEN);
-                Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
+                FormHost.removeKeys(INSTANCE);
             }
         }
 

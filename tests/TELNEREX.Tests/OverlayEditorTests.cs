@@ -3,8 +3,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -34,18 +34,8 @@ namespace TELNEREX.Tests
 
         private static void cleanUp()
         {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
+            removeKeys(INSTANCE);
             foreach (string f in FILES) File.Delete(f);
-        }
-
-        // Runs a private handler of a window on the main window's UI thread.
-        private static void click(Form main, Form window, string handler)
-        {
-            MethodInfo m = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            IAsyncResult r = main.BeginInvoke(new MethodInvoker(delegate { m.Invoke(window, new object[] { null, EventArgs.Empty }); }));
-            Assert.True(r.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(15)), handler + " did not return");
-            main.EndInvoke(r);
         }
 
         // a row of the stand-in device's screen, once it shows something
@@ -64,38 +54,26 @@ namespace TELNEREX.Tests
         [Fact]
         public void LineTypedIntoTheEditorIsOnTheOverlayPageAndDevice()
         {
-            dvrOptions opts = new dvrOptions(INSTANCE);
-            opts.loadREG();
+            dvrOptions opts = options(INSTANCE);
             opts.gx_serialOut1.serialConfig.serialPort = "OVERLAY:";
             opts.saveREG();
             overlay settings = new overlay(Path.GetFullPath(FILES[0]));
             settings.overlayDevice = "COM7:";
             settings.save();
 
-            // as Program.Main does, on a UI thread of its own
-            TELNEREXForm form = null;
-            ManualResetEvent shown = new ManualResetEvent(false);
-            Thread ui = new Thread(delegate ()
-            {
-                form = new TELNEREXForm(false, INSTANCE);
-                form.Shown += delegate { shown.Set(); };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
+            Thread ui;
+            TELNEREXForm form = startForm(INSTANCE, out ui);
             try
             {
-                Assert.True((bool)form.Invoke(new Func<bool>(delegate { return form.cb_overlay.Visible; })));
-                click(form, form, "cb_overlay_Click");
+                Assert.True(onUi(form, delegate { return form.cb_overlay.Visible; }));
+                click(form, "cb_overlay_Click");
                 OverlayTypeWriter2 editor = form.iw_typewriter2;
                 Assert.NotNull(editor);
 
                 // the keys go to the editor's focus box, as they do while the grid has the mouse
                 form.Invoke(new MethodInvoker(delegate
                 {
-                    TextBox focusBox = (TextBox)editor.Controls.Find("sle_panelFocus", true)[0];
+                    TextBox focusBox = find<TextBox>(editor, "sle_panelFocus");
                     MethodInfo keyPress = typeof(TextBox).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
                     foreach (char c in LINE)
                         keyPress.Invoke(focusBox, new object[] { new KeyPressEventArgs(c) });
@@ -103,13 +81,12 @@ namespace TELNEREX.Tests
                 Assert.Equal(LINE, screenLine(0));
 
                 // Close: the main window stores the editor's page in the overlay's template
-                click(form, editor, "btn_close_Click");
+                click(form, "btn_close_Click", editor);
                 Assert.Null(form.iw_typewriter2);
             }
             finally
             {
-                click(form, form, "exitToolStripMenuItem_Click");
-                Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
+                Assert.True(exitForm(form, ui), "main window did not close");
             }
 
             Label[] lines = new Label[19];

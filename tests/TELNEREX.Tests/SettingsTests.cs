@@ -1,13 +1,12 @@
 using System;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using PelnoVo.NEXUS;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -38,16 +37,8 @@ namespace TELNEREX.Tests
 
         private static void cleanUp()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(KEY, false);
-            Registry.CurrentUser.DeleteSubKeyTree(KEY + ".BAK", false);
+            removeKeys(INSTANCE);
             Registry.CurrentUser.DeleteSubKeyTree(PROFILE, false);
-        }
-
-        private static dvrOptions load()
-        {
-            dvrOptions opts = new dvrOptions(INSTANCE);
-            opts.loadREG();
-            return opts;
         }
 
         private static dvrOptions loadProfile()
@@ -57,72 +48,10 @@ namespace TELNEREX.Tests
             return opts;
         }
 
-        private static int freePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        // As Program.Main does, on a UI thread of its own; returns once the window is shown.
-        private static TELNEREXForm startForm(out Thread ui)
-        {
-            TELNEREXForm form = null;
-            ManualResetEvent shown = new ManualResetEvent(false);
-            ui = new Thread(delegate ()
-            {
-                form = new TELNEREXForm(false, INSTANCE);
-                form.Shown += delegate { shown.Set(); };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "main window not shown");
-            return form;
-        }
-
-        private static void exitForm(TELNEREXForm form, Thread ui)
-        {
-            click(form, "exitToolStripMenuItem_Click");
-            Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "main window did not close");
-        }
-
-        // Runs a private handler of the form on its UI thread; fails instead of hanging on a
-        // modal message box.
-        private static void click(Form form, string handler)
-        {
-            MethodInfo m = typeof(TELNEREXForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            IAsyncResult r = form.BeginInvoke(new MethodInvoker(delegate { m.Invoke(form, new object[] { null, EventArgs.Empty }); }));
-            Assert.True(r.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)), handler + " did not return");
-            form.EndInvoke(r);
-        }
-
-        private static T member<T>(Form form, string name)
-        {
-            FieldInfo f = typeof(TELNEREXForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)form.Invoke(new Func<object>(delegate { return f.GetValue(form); }));
-        }
-
-        private static string text(Form form, string name)
-        {
-            object c = member<object>(form, name);
-            return (string)form.Invoke(new Func<string>(delegate { ToolStripItem t = c as ToolStripItem; return t != null ? t.Text : ((Control)c).Text; }));
-        }
-
-        private static bool waitFor(Func<bool> condition)
-        {
-            DateTime until = DateTime.Now.AddSeconds(15);
-            while (!condition() && DateTime.Now < until) Thread.Sleep(100);
-            return condition();
-        }
-
         [Fact]
         public void InstanceNamesMapToTheirKeysAndMissingValuesFallBackAsDocumented()
         {
-            dvrOptions opts = load();
+            dvrOptions opts = options(INSTANCE);
             Assert.Equal(BASE, new dvrOptions("PRIMARY").REGISTRY_BASE);
             Assert.Equal(BASE, new dvrOptions("Default").REGISTRY_BASE);
             Assert.Equal(KEY, opts.REGISTRY_BASE);
@@ -151,7 +80,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void SingleOptionsOutputOnlySavesAndBackupsKeepTheirScope()
         {
-            dvrOptions opts = load();
+            dvrOptions opts = options(INSTANCE);
             opts.startX = 77;                  // not saved by saveOption below
             opts.log_enabled = true;
             opts.serialOut2_autoRun = true;
@@ -162,7 +91,7 @@ namespace TELNEREX.Tests
             opts.saveOption("autoRun");
             opts.saveOption("powerOnHours");
             opts.saveOption("lastTypewriterMode");
-            dvrOptions back = load();
+            dvrOptions back = options(INSTANCE);
             Assert.True(back.log_enabled && back.serialOut2_autoRun && back.serialIn3_autoRun);
             Assert.Equal(12L, back.gl_powerOnHours);
             Assert.Equal("wide", back.lastTypewriterMode);
@@ -172,7 +101,7 @@ namespace TELNEREX.Tests
             opts.gx_serialIn1.serialConfig.serialPort = "COM7";
             opts.gx_serialOut2.serialConfig.serialPort = "COM8";
             opts.saveREG(true);
-            back = load();
+            back = options(INSTANCE);
             Assert.Equal("COM8", back.gx_serialOut2.serialConfig.serialPort);
             Assert.Equal("COM1", back.gx_serialIn1.serialConfig.serialPort);
             Assert.Equal(0, back.startX);
@@ -183,11 +112,11 @@ namespace TELNEREX.Tests
             opts.saveRegBackup();
             opts.startX = 2;
             opts.saveRegBackup();
-            back = load();
+            back = options(INSTANCE);
             Assert.Equal(1, back.startX);
             back.gx_serialIn1.serialConfig.serialPort = "COM9";
             back.saveREG();
-            Assert.Equal("COM9", load().gx_serialIn1.serialConfig.serialPort);
+            Assert.Equal("COM9", options(INSTANCE).gx_serialIn1.serialConfig.serialPort);
         }
 
         [Fact]
@@ -199,7 +128,7 @@ namespace TELNEREX.Tests
             profile.saveREG();
 
             Thread ui;
-            TELNEREXForm form = startForm(out ui);
+            TELNEREXForm form = startForm(INSTANCE, out ui);
             try
             {
                 Assert.DoesNotContain("DEPTH", text(form, "sle_in_fields3"));
@@ -212,7 +141,7 @@ namespace TELNEREX.Tests
                 form.Invoke(new MethodInvoker(delegate { form.ix_options.gx_blockIn3.dataBlockConfig.setFieldName(1, "ALT"); }));
                 click(form, "saveConfigurationToolStripMenuItem_Click");
                 Assert.Equal("ALT", loadProfile().gx_blockIn3.dataBlockConfig.getFieldName(1));
-                Assert.Equal("", load().gx_blockIn3.dataBlockConfig.getFieldName(1));
+                Assert.Equal("", options(INSTANCE).gx_blockIn3.dataBlockConfig.getFieldName(1));
 
                 // Default: the base key itself
                 click(form, "defaultToolStripMenuItem_Click");
@@ -223,7 +152,7 @@ namespace TELNEREX.Tests
             }
             finally
             {
-                exitForm(form, ui);
+                Assert.True(exitForm(form, ui), "main window did not close");
             }
             Assert.Equal("DEPTH", loadProfile().gx_blockIn3.dataBlockConfig.getFieldName(0));
         }
@@ -231,8 +160,8 @@ namespace TELNEREX.Tests
         [Fact]
         public void InputSourcedFromAnotherInputGetsItsDataWhileRunningAndStopDetachesIt()
         {
-            int inPort = freePort();
-            dvrOptions opts = load();
+            int inPort = freeTcpPort();
+            dvrOptions opts = options(INSTANCE);
             opts.gx_serialIn1.serialConfig.serialPort = "TCP://0.0.0.0:" + inPort;
             opts.gx_blockIn1.dataBlockConfig.setFieldName(0, "HDG");
             opts.gx_blockIn1.dataBlockConfig.setFieldSrcId(0, 2);
@@ -242,20 +171,15 @@ namespace TELNEREX.Tests
             opts.saveREG();
 
             Thread ui;
-            TELNEREXForm form = startForm(out ui);
+            TELNEREXForm form = startForm(INSTANCE, out ui);
             FieldInfo chain = typeof(serialInput).GetField("onSerialAvailable", BindingFlags.Instance | BindingFlags.NonPublic);
             try
             {
                 click(form, "btn_run1_Click");
                 click(form, "btn_run3_Click");
                 Assert.NotNull(chain.GetValue(form.ix_inputs[0]));
-                using (TcpClient client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, inPort);
-                    byte[] line = Encoding.ASCII.GetBytes("$GPX,123.4,1.25\r\n");
-                    client.GetStream().Write(line, 0, line.Length);
+                using (sendTcp(inPort, "$GPX,123.4,1.25\r\n"))
                     Assert.True(waitFor(delegate { return text(form, "sle_in_fields3").Contains("I3F01 SPD=1.25"); }), "input 3 got nothing");
-                }
                 Assert.Contains("I1F01 HDG=123.4", text(form, "sle_in_fields1"));
 
                 click(form, "btn_stop3_Click");
@@ -271,25 +195,25 @@ namespace TELNEREX.Tests
             }
             finally
             {
-                exitForm(form, ui);
+                Assert.True(exitForm(form, ui), "main window did not close");
             }
         }
 
         [Fact]
         public void NexusRegionsReachOutput1AsInput7AndFillTheReceivedOverlayLayout()
         {
-            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            int outPort;
+            using (UdpClient receiver = udpReceiver(out outPort, 2000))
             {
-                receiver.Client.ReceiveTimeout = 2000;
-                dvrOptions opts = load();
-                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
+                dvrOptions opts = options(INSTANCE);
+                opts.gx_serialOut1.serialConfig.serialPort = "UDP://127.0.0.1:" + outPort;
                 opts.gx_streamOut1.dataStreamConfig.setAddBefore(0, "PN=");
                 opts.gx_streamOut1.dataStreamConfig.setSrcField(0, "I7F-PN");
                 opts.gx_streamOut1.dataStreamConfig.setAddAfter(0, ";");
                 opts.saveREG();
 
                 Thread ui;
-                TELNEREXForm form = startForm(out ui);
+                TELNEREXForm form = startForm(INSTANCE, out ui);
                 try
                 {
                     click(form, "btn_runOutput_Click");
@@ -305,19 +229,11 @@ namespace TELNEREX.Tests
                     regions.addArgument("PN", "12&amp;3");
                     Assert.True(form.pcf_nexusRequestHandler_UpdateFields(null, regions, null));
 
-                    string last = "";
-                    DateTime until = DateTime.Now.AddSeconds(10);
-                    while (!last.Contains("PN=12&3;") && DateTime.Now < until)
-                    {
-                        IPEndPoint from = null;
-                        try { last = Encoding.UTF8.GetString(receiver.Receive(ref from)); }
-                        catch (SocketException) { }
-                    }
-                    Assert.Contains("PN=12&3;", last);
+                    Assert.Contains("PN=12&3;", receiveUntil(receiver, last => last.Contains("PN=12&3;"), 10));
 
                     Assert.Equal("Dive", text(form, "sle_overlayName"));
                     Assert.Equal("g-1", text(form, "sle_overlayGUID"));
-                    nexusOverlayLayout lx_layout = member<nexusOverlayLayout>(form, "ix_nexusOverlayLayout");
+                    nexusOverlayLayout lx_layout = field<nexusOverlayLayout>(form, "ix_nexusOverlayLayout");
                     Assert.Equal(1, lx_layout.Count);
                     Assert.Equal(3, lx_layout.get("PN").fieldYOffset);
                     Assert.Equal("12&3", lx_layout.get("PN").getValue(""));
@@ -325,7 +241,7 @@ namespace TELNEREX.Tests
                 }
                 finally
                 {
-                    exitForm(form, ui);
+                    Assert.True(exitForm(form, ui), "main window did not close");
                 }
             }
         }

@@ -5,8 +5,8 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
+using static TELNEREX.Tests.FormHost;
 
 namespace TELNEREX.Tests
 {
@@ -25,33 +25,9 @@ namespace TELNEREX.Tests
 
         private static void cleanUp()
         {
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE, false);
-            Registry.CurrentUser.DeleteSubKeyTree("Software\\PelnoVo\\TELNEREX-" + INSTANCE + ".BAK", false);
+            removeKeys(INSTANCE);
             File.Delete(TEMPLATE);
             File.Delete("NMEA_template.msx");
-        }
-
-        private static dvrOptions options()
-        {
-            dvrOptions opts = new dvrOptions(INSTANCE);
-            opts.loadREG();
-            return opts;
-        }
-
-        // Runs the dialog steps on an STA thread of their own, as the main window's UI thread.
-        private static void onSta(Action steps)
-        {
-            Exception failure = null;
-            Thread t = new Thread(delegate () { try { steps(); } catch (Exception e) { failure = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "dialog steps hung");
-            if (failure != null) throw new Exception("dialog steps", failure);
-        }
-
-        private static T find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
         }
 
         private static bool isOn(Control parent, string name)
@@ -89,7 +65,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void TemplateSavedFromInput1IsListedAndAppliedToInput2()
         {
-            dvrOptions opts = options();
+            dvrOptions opts = options(INSTANCE);
             opts.gx_blockIn1.dataBlockConfig.setFieldName(0, "HDG");
             opts.gx_blockIn1.dataBlockConfig.FieldSeparator = ";";
             opts.saveREG();
@@ -126,13 +102,13 @@ namespace TELNEREX.Tests
                 Assert.False(find<Button>(setup, "btn_useTemplate").Visible);
                 setup.Close();
             });
-            Assert.Equal("HDG", options().gx_blockIn2.dataBlockConfig.getFieldName(0));
+            Assert.Equal("HDG", options(INSTANCE).gx_blockIn2.dataBlockConfig.getFieldName(0));
         }
 
         [Fact]
         public void SourceKindsAreReadBackAndResetRestoresTheStoredOne()
         {
-            dvrOptions opts = options();
+            dvrOptions opts = options(INSTANCE);
             opts.gx_serialIn3.serialConfig.serialPort = "UDP://127.0.0.1:4001";
             opts.saveREG();
             onSta(delegate
@@ -188,7 +164,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void GridCaptureDetectsSplitsAndAddsFieldsThatApplyStores()
         {
-            dvrOptions opts = options();
+            dvrOptions opts = options(INSTANCE);
             opts.gx_serialIn3.serialConfig.serialPort = "Filter->INPUT1";
             opts.gx_blockIn3.dataBlockConfig.SourceType = blockConfig.BLK_SOURCETYPE_OVERLAY;
             opts.gx_blockIn3.dataBlockConfig.ovl_width = 24;
@@ -243,7 +219,7 @@ namespace TELNEREX.Tests
                     setup.Close();
                 });
                 Assert.False(parent.isOpen, "the input opened by the dialog is left open");
-                blockConfig saved = options().gx_blockIn3.dataBlockConfig;
+                blockConfig saved = options(INSTANCE).gx_blockIn3.dataBlockConfig;
                 Assert.Equal(blockConfig.BLK_SOURCETYPE_OVERLAY, saved.SourceType);
                 string fields = "";
                 for (int i = 0; i < 4; i++)
@@ -256,7 +232,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void ChooserListsNamedInputFieldsAndReadsBackTheSlotValue()
         {
-            dvrOptions opts = options();
+            dvrOptions opts = options(INSTANCE);
             blockConfig[] blocks = { opts.gx_blockIn1.dataBlockConfig, opts.gx_blockIn2.dataBlockConfig, opts.gx_blockIn3.dataBlockConfig, opts.gx_blockIn4.dataBlockConfig };
             foreach (blockConfig b in blocks)
                 for (int i = 0; i < 12; i++) { b.setFieldName(i, ""); b.setFieldSrcId(i, i + 1); }
