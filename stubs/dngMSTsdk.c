@@ -154,30 +154,6 @@ int dngTELNEREX_getAll(void *pInstance, int *bEnabled, int *bShowDate, int *bSho
     return 1;
 }
 
-int dngTELNEREX_setAll(void *pInstance, int bEnabled, int bShowDate, int bShowEvent, int bShowLabel,
-                       int bShowComment, int iEventDisplayMs, int bEventIsShowing, int64_t iEventDisplayedAt,
-                       const char *szEvent, const char *szLabel, const char *szComment)
-{
-    mst_instance_t *s = pInstance;
-
-    if (s == NULL)
-        return 0;
-    pthread_mutex_lock(&g_lock);
-    s->bEnabled = bEnabled;
-    s->bShowDate = bShowDate;
-    s->bShowEvent = bShowEvent;
-    s->bShowLabel = bShowLabel;
-    s->bShowComment = bShowComment;
-    s->iEventDisplayMs = iEventDisplayMs;
-    s->bEventIsShowing = bEventIsShowing;
-    s->lEventDisplayedAt = iEventDisplayedAt;
-    store(s->szEvent, szEvent);
-    store(s->szLabel, szLabel);
-    store(s->szComment, szComment);
-    pthread_mutex_unlock(&g_lock);
-    return 1;
-}
-
 int dngTELNEREX_setSettings(void *pInstance, int bEnabled, int bShowDate, int bShowEvent, int bShowLabel,
                             int bShowComment, int iEventDisplayMs)
 {
@@ -211,6 +187,14 @@ int dngTELNEREX_setEvent(void *pInstance, int bEventIsShowing, int64_t bEventSho
     store(s->szComment, szComment);
     pthread_mutex_unlock(&g_lock);
     return 1;
+}
+
+int dngTELNEREX_setAll(void *pInstance, int bEnabled, int bShowDate, int bShowEvent, int bShowLabel,
+                       int bShowComment, int iEventDisplayMs, int bEventIsShowing, int64_t iEventDisplayedAt,
+                       const char *szEvent, const char *szLabel, const char *szComment)
+{
+    return dngTELNEREX_setSettings(pInstance, bEnabled, bShowDate, bShowEvent, bShowLabel, bShowComment, iEventDisplayMs)
+        && dngTELNEREX_setEvent(pInstance, bEventIsShowing, iEventDisplayedAt, szEvent, szLabel, szComment);
 }
 
 int dngTELNEREX_getDVRIsValid(void *pInstance)
