@@ -612,6 +612,7 @@ public partial class TELNEREXForm : System.Windows.Forms.Form
 
         ix_outputs[1].setBlockInfo(ix_options.gx_streamOut2.dataStreamConfig);
         sle_out_fields2.Text = ix_outputs[1].getPropertyBag().dump();
+        resetComsGui();
     }
 
     private void profile1ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -638,6 +639,7 @@ public partial class TELNEREXForm : System.Windows.Forms.Form
 
         ix_outputs[1].setBlockInfo(ix_options.gx_streamOut2.dataStreamConfig);
         sle_out_fields2.Text = ix_outputs[1].getPropertyBag().dump();
+        resetComsGui();
     }
 
     private void profile2ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -662,6 +664,7 @@ public partial class TELNEREXForm : System.Windows.Forms.Form
 
         ix_outputs[1].setBlockInfo(ix_options.gx_streamOut2.dataStreamConfig);
         sle_out_fields2.Text = ix_outputs[1].getPropertyBag().dump();
+        resetComsGui();
     }
 
     private void profile3ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -686,6 +689,7 @@ public partial class TELNEREXForm : System.Windows.Forms.Form
 
         ix_outputs[1].setBlockInfo(ix_options.gx_streamOut2.dataStreamConfig);
         sle_out_fields2.Text = ix_outputs[1].getPropertyBag().dump();
+        resetComsGui();
     }
 
 

@@ -1909,14 +1909,15 @@ namespace TELNEREX
                     {   // TCP CONNECTION : CLOSE
                         if (m_ipListener != null)
                         {
-                            try { m_ipListener.Shutdown(SocketShutdown.Both); Console.WriteLine("m_ipListener.Shutdown OK"); }
+                            Socket listener = m_ipListener;
+                            m_ipListener = null;
+                            try { listener.Shutdown(SocketShutdown.Both); Console.WriteLine("m_ipListener.Shutdown OK"); }
                             catch (Exception e) { Console.WriteLine("m_ipListener.Shutdown ERR {0}", e.Message); }
-                            try { m_ipListener.Close(); Console.WriteLine("m_ipListener.Close OK"); }
+                            try { listener.Close(); Console.WriteLine("m_ipListener.Close OK"); }
                             catch (Exception e) { Console.WriteLine("m_ipListener.Close ERR {0}", e.Message); }
-                            try { m_ipListener.Dispose(); }
+                            try { listener.Dispose(); }
                             catch (Exception e) { Console.WriteLine("m_ipListener.Dispose ERR {0}", e.Message); }
                             Console.WriteLine("m_ipListener Disposed OK");
-                            m_ipListener = null;
                         }
                         if (m_ipClient != null)
                         {

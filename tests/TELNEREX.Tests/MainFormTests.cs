@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using Microsoft.Win32;
 using Xunit;
 using static TELNEREX.Tests.FormHost;
 
@@ -77,6 +79,90 @@ namespace TELNEREX.Tests
                 }
                 Assert.False(form.ix_inputs[0].isOpen);
                 Assert.False(form.ix_outputs[0].isOpen);
+            }
+        }
+
+        [Fact]
+        public void TcpListenerInputSurvivesRepeatedRunAndStopAndStillReadsAClient()
+        {
+            int inPort = freeTcpPort();
+            dvrOptions opts = options(INSTANCE);
+            opts.gx_serialIn1.serialConfig.serialPort = "TCP://0.0.0.0:" + inPort;
+            opts.saveREG();
+
+            Thread ui;
+            TELNEREXForm form = startForm(INSTANCE, out ui);
+            TextWriter console = Console.Out;
+            TerminalConsole terminal = new TerminalConsole();
+            try
+            {
+                // Stopping closes the listener under its pending accept, with and without a
+                // client; the input logs each step of it to a console as slow as a terminal.
+                Console.SetOut(terminal);
+                for (int round = 0; round < 10; round++)
+                {
+                    click(form, "btn_run1_Click");
+                    Assert.True(form.ix_inputs[0].isOpen, "input did not reopen in round " + round);
+                    TcpClient client = round % 2 == 1 ? sendTcp(inPort, LINE + round + "\r\n") : null;
+                    Thread.Sleep(200);
+                    click(form, "btn_stop1_Click");
+                    Assert.True(waitFor(delegate { return !form.ix_inputs[0].isOpen; }), "input did not stop");
+                    if (client != null) client.Close();
+                    Thread.Sleep(300);
+                }
+                // The aborted accept must not be restarted on the closed listener: the program
+                // dies of that (the test host lets it pass).
+                Assert.DoesNotContain("Restarted Accept", terminal.ToString());
+                click(form, "btn_run1_Click");
+                using (sendTcp(inPort, LINE + "END\r\n"))
+                    Assert.True(waitFor(delegate { return text(form, "sle_in_raw1").Contains(LINE + "END"); }));
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Assert.True(exitForm(form, ui), "main window did not close");
+            }
+            Assert.True(options(INSTANCE).serialIn1_autoRun, "running input not saved as autorun");
+        }
+
+        private class TerminalConsole : StringWriter
+        {
+            public override void WriteLine(string line) { Thread.Sleep(20); base.WriteLine(line); }
+        }
+
+        [Fact]
+        public void ChoosingAProfileTitlesTheGroupsWithItsPorts()
+        {
+            // Profiles live under the default key whatever the instance name.
+            dvrOptions opts = options(INSTANCE);
+            string[] ports = { "TCP://0.0.0.0:" + freeTcpPort(), "TCP://0.0.0.0:" + freeTcpPort() };
+            try
+            {
+                for (int n = 1; n <= 2; n++)
+                {
+                    dvrOptions profile = new dvrOptions("");
+                    profile.loadREG(opts.regDefaultKey, opts.regDefaultBase + "\\Profile" + n);
+                    profile.gx_serialIn1.serialConfig.serialPort = ports[n - 1];
+                    profile.saveREG();
+                }
+                Thread ui;
+                TELNEREXForm form = startForm(INSTANCE, out ui);
+                try
+                {
+                    click(form, "profile1ToolStripMenuItem_Click");
+                    Assert.StartsWith("Input 1 [" + ports[0] + ":", text(form, "gb_input1"));
+                    click(form, "profile2ToolStripMenuItem_Click");
+                    Assert.StartsWith("Input 1 [" + ports[1] + ":", text(form, "gb_input1"));
+                }
+                finally
+                {
+                    Assert.True(exitForm(form, ui), "main window did not close");
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(opts.regDefaultBase + "\\Profile1", false);
+                Registry.CurrentUser.DeleteSubKeyTree(opts.regDefaultBase + "\\Profile2", false);
             }
         }
     }
