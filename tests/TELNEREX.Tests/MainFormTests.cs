@@ -134,7 +134,7 @@ namespace TELNEREX.Tests
         public void ChoosingAProfileTitlesTheGroupsWithItsPorts()
         {
             // Profiles live under the default key whatever the instance name.
-            dvrOptions opts = options(INSTANCE);
+            dvrOptions opts = new dvrOptions("");
             string[] ports = { "TCP://0.0.0.0:" + freeTcpPort(), "TCP://0.0.0.0:" + freeTcpPort() };
             try
             {
