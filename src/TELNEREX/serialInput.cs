@@ -984,18 +984,19 @@ namespace TELNEREX
                 }
                 else
                 {
+                    // The last client's worker lets go of m_ipClient before the next one takes it
+                    if (m_TcpWorkerThread != null)
+                        m_TcpWorkerThread.Join();
                     m_ipClient = e.AcceptSocket;
+                    Console.WriteLine("{0} _IPConnectCallback : OK Accepted connection {1}",
+                        DateTime.Now.ToString(),
+                        ((IPEndPoint)m_ipClient.RemoteEndPoint).Address.ToString());
 
                     // START WORKER THREAD TO RECEIVE ON THIS NEW SOCKETCONNECTION
                     m_TcpWorkerThread = new Thread(this._TcpReceiveWorker);
                     m_TcpWorkerThread.SetApartmentState(System.Threading.ApartmentState.MTA);
                     // pass "this" to the worker for access
                     m_TcpWorkerThread.Start(this);
-
-
-                    Console.WriteLine("{0} _IPConnectCallback : OK Accepted connection {1}",
-                        DateTime.Now.ToString(),
-                        ((IPEndPoint)m_ipClient.RemoteEndPoint).Address.ToString());
 
 
                     // Get the old user token

@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using Xunit;
@@ -123,6 +126,60 @@ namespace TELNEREX.Tests
                 Assert.True(exitForm(form, ui), "main window did not close");
             }
             Assert.True(options(INSTANCE).serialIn1_autoRun, "running input not saved as autorun");
+        }
+
+        [Fact]
+        public void TcpListenerInputSurvivesClientsThatLeaveAtOnce()
+        {
+            int inPort = freeTcpPort();
+            dvrOptions opts = options(INSTANCE);
+            opts.gx_serialIn1.serialConfig.serialPort = "TCP://0.0.0.0:" + inPort;
+            opts.serialIn1_autoRun = true;
+            opts.saveREG();
+
+            // The program as it is run, in its own process, where a thread's fault ends it.
+            ProcessStartInfo start = new ProcessStartInfo("mono",
+                "\"" + typeof(TELNEREXForm).Assembly.Location + "\" " + INSTANCE + " /remote")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            bool got = false;
+            using (Process program = new Process { StartInfo = start })
+            {
+                program.OutputDataReceived += delegate (object o, DataReceivedEventArgs a)
+                {
+                    if (a.Data != null && a.Data.Contains(LINE + "END")) got = true;
+                };
+                program.Start();
+                program.BeginOutputReadLine();
+                try
+                {
+                    Assert.True(waitFor(delegate
+                    {
+                        try { using (TcpClient probe = new TcpClient()) probe.Connect(IPAddress.Loopback, inPort); return true; }
+                        catch (SocketException) { return false; }
+                    }, 60), "input did not start");
+                    // Port checks and one-block senders: each client is gone before its accept is done.
+                    byte[] block = Encoding.ASCII.GetBytes(LINE + "\r\n");
+                    for (int n = 0; n < 400 && !program.HasExited; n++)
+                        using (TcpClient client = new TcpClient())
+                        {
+                            // A listener that no longer accepts leaves connects hanging once its backlog is full.
+                            Assert.True(client.ConnectAsync(IPAddress.Loopback, inPort).Wait(5000), "listener stopped accepting");
+                            if (n % 2 == 0) client.GetStream().Write(block, 0, block.Length);
+                            Thread.Sleep(30);
+                        }
+                    Assert.False(program.HasExited, "program died");
+                    // One client at a time: a sender refused while a burst client is let go sends again.
+                    Assert.True(waitFor(delegate
+                    {
+                        using (sendTcp(inPort, LINE + "END\r\n"))
+                            return waitFor(delegate { return got; }, 1);
+                    }), "listener stopped reading");
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                }
+            }
         }
 
         private class TerminalConsole : StringWriter
