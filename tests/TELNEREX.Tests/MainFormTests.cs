@@ -154,7 +154,7 @@ namespace TELNEREX.Tests
                 {
                     Assert.True(waitFor(delegate
                     {
-                        try { using (TcpClient probe = new TcpClient()) probe.Connect(IPAddress.Loopback, inPort); return true; }
+                        try { using (sendTcp(inPort, "")) return true; }
                         catch (SocketException) { return false; }
                     }, 60), "input did not start");
                     // Port checks and one-block senders: each client is gone before its accept is done.
