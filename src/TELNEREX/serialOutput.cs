@@ -219,7 +219,6 @@ namespace TELNEREX
                 return true;
             if (!this.m_bTerminateRequested)
             {
-                this.m_bTerminateRequested = true;
                 this.m_Terminate.Set();
             }
             if (bWait)

@@ -187,6 +187,7 @@ namespace TELNEREX.Tests
                         HttpListenerContext ctx = box.GetContext();
                         using (StreamReader r = new StreamReader(ctx.Request.InputStream))
                             lock (posts) posts.Add(r.ReadToEnd());
+                        Thread.Sleep(200);   // a box that answers slowly, as over a busy network
                         ctx.Response.StatusCode = 200;
                         ctx.Response.Close();
                     }
@@ -201,12 +202,17 @@ namespace TELNEREX.Tests
                 Run run = new Run("SyriTix://127.0.0.1:" + port + ",3", s, null);
                 Assert.Equal(serialOutput.serialResult.AlreadyOpen, run.output.Open());
                 Assert.True(run.update(1, bag("I1F01 T", "A B&C"), false));
+                // STOP while the next line is still being sent: the stop's blank still goes last
+                qsrPropertyBag next = bag("I1F01 T", "D");
+                Assert.True(run.output.dataUpdate(1, ref next, false));
+                Thread.Sleep(100);
                 run.output.shutdown(true);
                 lock (posts)
                 {
                     Assert.Equal("camera=3&text=" + Uri.EscapeDataString("A B&C\r\n"), posts[1]);
-                    Assert.Equal(3, posts.Count);   // start, data, blank at stop
-                    Assert.Equal("camera=3&text=" + Uri.EscapeDataString("\r\n"), posts[2]);
+                    Assert.Equal(4, posts.Count);   // start, data, next, blank at stop
+                    Assert.Equal("camera=3&text=" + Uri.EscapeDataString("D\r\n"), posts[2]);
+                    Assert.Equal("camera=3&text=" + Uri.EscapeDataString("\r\n"), posts[3]);
                 }
             }
             finally

@@ -179,8 +179,7 @@ namespace TELNEREX.Tests
                 click(form, "btn_run3_Click");
                 Assert.NotNull(chain.GetValue(form.ix_inputs[0]));
                 using (sendTcp(inPort, "$GPX,123.4,1.25\r\n"))
-                    Assert.True(waitFor(delegate { return text(form, "sle_in_fields3").Contains("I3F01 SPD=1.25"); }), "input 3 got nothing");
-                Assert.Contains("I1F01 HDG=123.4", text(form, "sle_in_fields1"));
+                    Assert.True(waitFor(delegate { return text(form, "sle_in_fields3").Contains("I3F01 SPD=1.25") && text(form, "sle_in_fields1").Contains("I1F01 HDG=123.4"); }), "input 1 or 3 got nothing");
 
                 click(form, "btn_stop3_Click");
                 Assert.Null(chain.GetValue(form.ix_inputs[0]));
