@@ -49,7 +49,8 @@ namespace TELNEREX.Tests
                 Assert.Equal(";", saved.gx_blockIn2.dataBlockConfig.FieldSeparator);
 
                 startClick(form, setup, "btn_close");
-                waitFor(() => !onUi(form, delegate { return setup.Visible; }));
+                // the dialog hides before its ShowDialog returns; its handle goes only after that
+                Assert.True(waitFor(() => !onUi(form, delegate { return setup.IsHandleCreated; })), "setup dialog still open");
                 Assert.StartsWith("Input 2 [TCP://0.0.0.0:47123:", onUi(form, delegate { return form.gb_input2.Text; }));
             }
             finally
