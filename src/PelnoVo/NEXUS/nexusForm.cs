@@ -646,6 +646,8 @@ namespace PelnoVo.NEXUS
                 bUpdated = true;
             }
 
+            if (bFieldAdded) ax_fields.resetFieldInOverlayFlags(ax_layout);
+
             return bUpdated;
         }
 
