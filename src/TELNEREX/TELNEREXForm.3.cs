@@ -440,7 +440,12 @@ namespace TELNEREX {
                             "</ServerStrings> </ServerFrameReply> </ServerMessages>";
 
                         replyBytes = System.Text.Encoding.ASCII.GetBytes(ls_reply);
-                        lx_stream.Write(replyBytes, 0, (Int32)replyBytes.Length);
+                        try {
+                            lx_stream.Write(replyBytes, 0, (Int32)replyBytes.Length);
+                        }
+                        catch (Exception ex) {
+                            Console.WriteLine("{0} nexusRequestHandler_Still : ResponseWrite Len={1} Failed E={2}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"), replyBytes.Length, ex.Message);
+                        }
 
                         return (false);
                     }

@@ -202,6 +202,12 @@ namespace TELNEREX.Tests
             Assert.True(isChecked("rb_opened"));
             send("<ServerRecordMessage RecordTime=\"2024/05/30 06:05:42\" FileName=\"SD1.ts\"/>");
             reply("<ServerRequestReply");
+            // a read that ends on '<' leaves the client served
+            byte[] cut = Encoding.ASCII.GetBytes("<ServerMessages><ServerSendROVNameMessage ROV=\"R\"/><");
+            s.Write(cut, 0, cut.Length);
+            Thread.Sleep(300);
+            send("<ServerCapabilitiesMessage Version=\"2.0\"/>");
+            Assert.Contains("Version=\"2.0\"", reply("<ServerCapabilitiesReply"));
 
             client.Close();
             Assert.Equal("Listening...", await("sle_nexusConnection", "Listening..."));

@@ -163,7 +163,7 @@ namespace PelnoVo.NEXUS
             }
 
             //the request is a close ... > and then get new request...
-            if (a_src[i + 1] == '/')
+            if (i + 1 < a_src.Length && a_src[i + 1] == '/')
             {
                 i = a_src.IndexOf('>');
                 if (i == -1 || (i + 1) == a_src.Length)
@@ -1367,7 +1367,14 @@ namespace PelnoVo.NEXUS
                     + "<string value=\"ERROR\"/> </ServerStrings> </ServerFrameReply> </ServerMessages>";
 
                 byte[] data = System.Text.Encoding.ASCII.GetBytes(body_nope);
-                lx_stream.Write(data, 0, data.Length);
+                try
+                {
+                    lx_stream.Write(data, 0, data.Length);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("{0} NEXUS Worker : nexusRequestHandler_ServerFrameMessage ERR = {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"), ex.Message);
+                }
 
                 return false;
             }
