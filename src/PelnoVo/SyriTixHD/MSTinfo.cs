@@ -1878,14 +1878,14 @@ namespace PelnoVo.SyriTixHD
             // returned.
             if (paramList.Length!=paramValue.Length) return 0;
 
-            // A non-zero result is used as the provider id for each parameter, with an empty name.
-            // Zero returns -1.
-            if ((xIssue = dngTELNEREX_TPS_registerProvider(m_hSdk, provider, 0, "")) != 0) {
+            // A positive result is an issue number; each parameter is then registered by provider
+            // name. Zero or a negative result returns -1.
+            if ((xIssue = dngTELNEREX_TPS_registerProvider(m_hSdk, provider, 0, "")) > 0) {
                 count = 0;
                 for (int i=0; i<paramList.Length; i++) {
                     if (dngTELNEREX_TPS_registerParam(m_hSdk,
-                                                        xIssue,
-                                                        "",
+                                                        0,
+                                                        provider,
                                                         paramList[i],
                                                         paramValue[i])>0) count++;
                 }
