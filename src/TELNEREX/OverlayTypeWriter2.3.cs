@@ -171,7 +171,7 @@ namespace TELNEREX {
 
         /// <summary>
         /// With bRefreshSingle set, only the 1-based item iFieldNumber is refreshed. For example, 3
-        /// refreshes index 2 only. Otherwise every index up to C_OP_TEXT_UNDO is refreshed. A
+        /// refreshes index 2 only. Otherwise every index up to and including C_OP_TEXT_UNDO is refreshed. A
         /// number out of range falls back to the full refresh.
         /// </summary>
         private void OverlayRefreshStaticLabels(bool bRefreshSingle = false, int iFieldNumber = 0) {
@@ -185,7 +185,7 @@ namespace TELNEREX {
                 iStop = iFieldNumber;
             } else {
                 iStart = 0;
-                iStop = C_OP_TEXT_UNDO;
+                iStop = C_OP_TEXT_UNDO + 1;
             }
             panel_overlay.SuspendLayout();
             this.SuspendLayout();
