@@ -25,8 +25,8 @@ namespace TELNEREX
             {
                 // The companion files share the chosen file's base name, e.g. "show.ovl" gives
                 // "show.xml" for the overlay settings and "show.telnerex" for the output settings.
-                overlayConfigFile = open_file_dialog.FileName.Replace(".ovl", ".xml");
-                outputConfigFile = open_file_dialog.FileName.Replace(".ovl", ".telnerex");
+                overlayConfigFile = System.IO.Path.ChangeExtension(open_file_dialog.FileName, ".xml");
+                outputConfigFile = System.IO.Path.ChangeExtension(open_file_dialog.FileName, ".telnerex");
                 sFile = open_file_dialog.FileName;
                 // Put back the character hidden under the blinking cursor before anything reads or
                 // replaces the lines, so the cursor glyph is not carried into the loaded state.
@@ -179,8 +179,8 @@ namespace TELNEREX
             // checkboxes at the time of saving.
             if (save_file_dialog.ShowDialog() == DialogResult.OK)
             {
-                overlayConfigFile = save_file_dialog.FileName.Replace(".ovl", ".xml");
-                outputConfigFile = save_file_dialog.FileName.Replace(".ovl", ".telnerex");
+                overlayConfigFile = System.IO.Path.ChangeExtension(save_file_dialog.FileName, ".xml");
+                outputConfigFile = System.IO.Path.ChangeExtension(save_file_dialog.FileName, ".telnerex");
                 overlayFile = save_file_dialog.FileName;
                 m_appOptions.serialIn1_autoRun = cbx_in1enable.Checked;
                 m_appOptions.serialIn2_autoRun = cbx_in2enable.Checked;
@@ -403,7 +403,7 @@ namespace TELNEREX
             {
                 // Clear the flag first so the delayed refresh is scheduled only once per load.
                 ib_refreshAfterLoad = false;
-                System.Threading.Tasks.Task.Delay(500).ContinueWith(t => btn_refresh_Click(null, null));
+                System.Threading.Tasks.Task.Delay(500).ContinueWith(t => btn_refresh_Click(null, null), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
             }
             aDateTime = DateTime.Now;
             if (m_overlay.datetimeUseSTD == true)
@@ -949,6 +949,10 @@ namespace TELNEREX
                     }
                     else
                     {
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = false;
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = false;
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = false;
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = false;
                         if ((layerField & 1) == 1)
                         {
                             ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = true;
