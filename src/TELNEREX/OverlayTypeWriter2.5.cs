@@ -618,18 +618,18 @@ namespace TELNEREX
 						savedStringMultiline[savedStringRowsCount++] = m_line[i].Text.Substring( ii_cursorX_selectStart, (ii_cursorX_selectEnd - ii_cursorX_selectStart));
 						if (isCopyOnly)
 						{	// erase the old one
-							// The erase writes selectEnd - selectStart + 1 spaces and resumes the
-							// text at selectEnd+1, so it covers one column more than the copied
-							// text. The line length stays the same, because both branches keep the
-							// characters after selectEnd+1.
+							// The erase writes selectEnd - selectStart spaces and resumes the
+							// text at selectEnd, so it covers exactly the copied columns. The
+							// line length stays the same, because both branches keep the
+							// characters from selectEnd on.
 							if(ii_cursorX_selectStart == 0)
 							{
-								m_line[i].Text = new string(' ', (ii_cursorX_selectEnd- ii_cursorX_selectStart +1))
-									+ m_line[i].Text.Substring(ii_cursorX_selectEnd+1);
+								m_line[i].Text = new string(' ', (ii_cursorX_selectEnd- ii_cursorX_selectStart))
+									+ m_line[i].Text.Substring(ii_cursorX_selectEnd);
 							}else{
 								m_line[i].Text = m_line[i].Text.Substring(0, ii_cursorX_selectStart)
-									+ new string(' ', (ii_cursorX_selectEnd- ii_cursorX_selectStart +1))
-									+ m_line[i].Text.Substring(ii_cursorX_selectEnd+1);
+									+ new string(' ', (ii_cursorX_selectEnd- ii_cursorX_selectStart))
+									+ m_line[i].Text.Substring(ii_cursorX_selectEnd);
 							}
 							if (ib_writeToOSD)
 							{
