@@ -798,9 +798,10 @@ namespace TELNEREX
 
 						for (int y = ii_cursorY_selectStart; y < ii_cursorY_selectEnd && y<ix_overlayHeight; y++)
 						{
-							// If this array was never filled, indexing here throws. A zero-length
+							// Only rows that have saved text are read here. A zero-length
 							// row leaves that line untouched.
-							if (restoreChar[y - ii_cursorY_selectStart].Length == 0)
+							if (restoreNoOfLines > y - ii_cursorY_selectStart &&
+								restoreChar[y - ii_cursorY_selectStart].Length == 0)
 								continue;
 
 							// clear the entire line within the column range...
@@ -1463,6 +1464,14 @@ namespace TELNEREX
 							m_line[ii_savedStringY].Text = 
 								m_line[ii_savedStringY].Text.Substring(0,ii_savedStringX) +
 								is_savedString;
+						if (ib_writeToOSD)
+						{
+							if (m_overlay.isOverlayShm)
+								m_overlay.updateLine(ii_savedStringY, m_line[ii_savedStringY].Text);
+							else
+								m_overlay.writeLine(ii_savedStringX, ii_savedStringY,
+									m_line[ii_savedStringY].Text.Substring(ii_savedStringX));
+						}
 					}
 					else
 					if (ii_saveStringOperation == 6)
@@ -1872,6 +1881,15 @@ namespace TELNEREX
 									tempString = tempString.Substring(0, ii_savedTextX) +
 									od + tempString.Substring(ii_savedTextX + od.Length);
 								m_line[ii_savedTextY].Text = tempString.Substring(0, ix_overlayWidth);
+							}
+
+							if (ib_writeToOSD)
+							{
+								if (m_overlay.isOverlayShm)
+									m_overlay.updateLine(ii_savedTextY, m_line[ii_savedTextY].Text);
+								else
+									m_overlay.writeLine(ii_savedTextX, ii_savedTextY,
+										m_line[ii_savedTextY].Text.Substring(ii_savedTextX));
 							}
 
 							// The typed and replaced buffers are swapped, so the next press of the
