@@ -304,8 +304,8 @@ namespace TELNEREX
                                 if (px + tt.Length >= ix_overlayWidth)
                                 {
                                     // For example, with width 40, "TEST", and x = 38, the new x is
-                                    // 36, so the text covers columns 36 to 39.
-                                    m_overlay.serialField_SetX(n, ix_overlayWidth - tt.Length);
+                                    // 35, so the text covers columns 35 to 38.
+                                    m_overlay.serialField_SetX(n, ix_overlayWidth - tt.Length - 1);
                                 }
                             }
                             // Re-checking the box re-enters this handler. Because the fields have
