@@ -341,6 +341,7 @@ namespace TELNEREX
 			cf_overlayOptions("overlay", m_overlay.overlayEnable.ToString());
 			cf_overlayOptions("label", m_overlay.labelEnable.ToString());
 			cf_overlayOptions("date", m_overlay.datetimeEnable.ToString());
+			cf_overlayOptions("date2", m_overlay.datetime2Enable.ToString());
 			cf_overlayOptions("event", m_overlay.eventEnable.ToString());
 			cf_overlayOptions("comment", m_overlay.commentEnable.ToString());
 
