@@ -273,7 +273,7 @@ namespace TELNEREX
 			ep = new IPEndPoint(ipAddress, this.m_encoderCmd);
 
 			UdpClient ucSend = new UdpClient(AddressFamily.InterNetwork);
-			ucSend.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1500); 
+			ucSend.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, timeOutMilliSeconds); 
 
 			try
 			{
@@ -471,8 +471,8 @@ namespace TELNEREX
 		m_bbLastQueryTime = DateTime.Now.ToFileTime() / c_FileTimeMultipler;
 		m_bbTimecode = value;
 		// The start time is now, in seconds measured from c_UnixTimeOffset (file time /
-		// c_FileTimeMultipler), plus the timecode given.
-		m_bbStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler) + (int) m_bbTimecode;
+		// c_FileTimeMultipler), minus the timecode given.
+		m_bbStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler) - (int) m_bbTimecode;
 	  }
 	}
 
