@@ -1,27 +1,28 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Globalization;
 namespace TELNEREX {
   class PelnoVoESDK {
   [DllImport("esdk.dll")]
-  private static extern string esdk_version();
+  private static extern IntPtr esdk_version();
 
   [DllImport("esdk.dll")]
   private static extern int esdk_gettime();
 
   [DllImport("esdk.dll")]
-  private static extern string esdk_time2datestr(int aiDate);
+  private static extern IntPtr esdk_time2datestr(int aiDate);
 
 #region .NET Interface
     public PelnoVoESDK() { } // constructor
     ~PelnoVoESDK() { } // destructor (deconstructor)
 
-    public static string version() {return esdk_version().ToString();}
+    public static string version() {return Marshal.PtrToStringAnsi(esdk_version());}
     public static int gettime() {return esdk_gettime();}
     /// <summary>
     /// The cast keeps only the low 32 bits of ai_date, so values outside the int range do not reach
     /// the library unchanged.
     /// </summary>
-    public static string time2datestr(long ai_date) {return esdk_time2datestr((int) ai_date);}
+    public static string time2datestr(long ai_date) {return Marshal.PtrToStringAnsi(esdk_time2datestr((int) ai_date));}
 
     public static double f_get_version_parts(
         string as_eVersion,
@@ -61,8 +62,8 @@ namespace TELNEREX {
        try {ai_minor
        = Convert.ToInt32(as_eVersion.Substring(i1+1,(as_eVersion.Length-i1-1)));
       } catch { ai_minor = 0; }
-      // Parsed with the current culture's number format.
-      try {ld_return = Convert.ToDouble(as_eVersion);
+      // Parsed with the invariant culture's number format.
+      try {ld_return = Convert.ToDouble(as_eVersion, CultureInfo.InvariantCulture);
         } catch { ld_return = 0.0; }
       return ld_return;
       }
@@ -72,7 +73,7 @@ namespace TELNEREX {
       = Convert.ToInt32(as_eVersion.Substring(i1+1,i2-i1-1));
     } catch { ai_minor = 0; }
       // "2.10.3" gives major 2, minor 10 and returns 2.1, the same value as "2.1".
-      try {ld_return = Convert.ToDouble(as_eVersion.Substring(0,i2));
+      try {ld_return = Convert.ToDouble(as_eVersion.Substring(0,i2), CultureInfo.InvariantCulture);
         } catch { ld_return = 0.0; }
       return ld_return;
     }
