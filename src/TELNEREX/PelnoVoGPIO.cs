@@ -97,7 +97,7 @@ namespace TELNEREX
 					Byte[] sendBytes = Encoding.ASCII.GetBytes(tempString);
 
 					bytesRx = 4;
-					compareString = a_gpioPort.Substring(0, 1) + "=1";
+					compareString = a_gpioPort.Substring(0, 1) + "=" + (a_value ? "1" : "0");
 
 					ns.Write(sendBytes, 0, bytesRx);
 
