@@ -311,10 +311,10 @@ namespace TELNEREX
                 ix_serialConfig.serialConfig.sPartity = serialConfig.string2parity(ddlb_parity.Text);
                 ix_serialConfig.serialConfig.sFlowControl = serialConfig.string2flowControl(ddlb_flowControl.Text);
                 ix_serialConfig.save();
-                // Both the width and height text must parse as integers; Convert.ToInt32 throws on
-                // anything else.
-                ix_blockConfig.dataBlockConfig.ovl_height = Convert.ToInt32(sle_inputTL_height.Text);
-                ix_blockConfig.dataBlockConfig.ovl_width = Convert.ToInt32(sle_inputTL_width.Text);
+                // Width or height text that does not parse as an integer keeps the stored value.
+                int t_ovl;
+                if (int.TryParse(sle_inputTL_height.Text, out t_ovl)) ix_blockConfig.dataBlockConfig.ovl_height = t_ovl;
+                if (int.TryParse(sle_inputTL_width.Text, out t_ovl)) ix_blockConfig.dataBlockConfig.ovl_width = t_ovl;
                 // Only 0 or 2 is ever written back. A loaded 1 or 3 becomes 0 or 2 on the next
                 // apply.
                 ix_blockConfig.dataBlockConfig.SourceType = rb_inputType_raw.Checked ? 0 : 2;
