@@ -279,6 +279,7 @@ namespace TELNEREX
 				{
 					remainingData = remainingData.TrimStart(' ');
 					if(remainingData == "") break;
+					if(idx >= al_rows.Length) Array.Resize(ref al_rows, al_rows.Length * 2);
 					startFrom += remainingChars - remainingData.Length;
 					remainingChars = remainingData.Length;
 
@@ -450,7 +451,7 @@ namespace TELNEREX
 
 							ig_srcFieldId[k].Value = Convert.ToInt32(item.SubItems[0].Text);
 							ig_FieldOffset[k].Value = Convert.ToInt32(item.SubItems[1].Text);
-							ig_FieldLength[k].Value = Convert.ToInt32(item.SubItems[2].Text);
+							ig_FieldLength[k].Value = Convert.ToInt32(item.SubItems[2].Text) - Convert.ToInt32(item.SubItems[1].Text);
 							ig_StripWS[k].Checked = false;
 							break;
 						}
@@ -738,13 +739,13 @@ namespace TELNEREX
 			bool lastCharWasReturn = false;
 			bool lastCharWasNewline = false;
 
-			for(int i=0; i<blockLength; i++)
+			for(int i=0; i<strWorking.Length; i++)
 			{
-				if(DataBlock[i] < 0x20)
+				if(strWorking[i] < 0x20)
 				{
-					strDisplay += m_specialCharacterString[DataBlock[i]];
-					if(DataBlock[i] == 0x0d) lastCharWasReturn = true;
-					else if(DataBlock[i] == 0x0a)
+					strDisplay += m_specialCharacterString[strWorking[i]];
+					if(strWorking[i] == 0x0d) lastCharWasReturn = true;
+					else if(strWorking[i] == 0x0a)
 					{
 						lastCharWasNewline = true;
 						strDisplay += strWorking[i];

@@ -224,7 +224,7 @@ namespace TELNEREX.Tests
                 string fields = "";
                 for (int i = 0; i < 4; i++)
                     fields += saved.getFieldName(i) + "/" + saved.getFieldSrcId(i) + "/" + saved.getFieldOffset(i) + "/" + saved.getFieldLength(i) + "/" + saved.getFieldStripWS(i) + " ";
-                Assert.Equal("TLF0/0/6/10/False DATE/1/0/10/False TIME/1/12/20/False /4/0/0/False ", fields);
+                Assert.Equal("TLF0/0/6/4/False DATE/1/0/10/False TIME/1/12/8/False /4/0/0/False ", fields);
             }
             finally { parent.shutdown(true); }
         }
