@@ -606,7 +606,7 @@ namespace TELNEREX
             foreach (string str_filename in is_templates)
              {
                 string str_title = str_filename.Substring(2);
-                string str_nameonly = str_title.Substring(0, str_title.IndexOf("_template.msx"));
+                string str_nameonly = str_title.Substring(0, str_title.IndexOf("_template.msx", StringComparison.OrdinalIgnoreCase));
                 // Templates named NMEA, COAB and COLP are left out of the user template list.
                 if ((str_nameonly == "NMEA") || (str_nameonly == "COAB") || (str_nameonly == "COLP"))
                   continue;
