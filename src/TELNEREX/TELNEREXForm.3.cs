@@ -196,7 +196,7 @@ namespace TELNEREX {
 
             m_MSTinfo.syncDVRFromSHM();
 
-            if (as_state == "Recording") {
+            if ((as_state == "Recording") || (as_state == "[Recording]")) {
                 rb_error.Checked = false;
                 rb_stopped.Checked = false;
                 rb_ready.Checked = false;
@@ -582,12 +582,12 @@ namespace TELNEREX {
                     String[] layear = ls_time.Split(' ');
                     String[] lastime = layear[0].Split('/');
                     String[] liatime = layear[1].Split(':');
-                    ls_mon = lastime[1];
-                    ls_day = lastime[2];
+                    ls_mon = lastime[0];
+                    ls_day = lastime[1];
                     ls_hr = liatime[0];
                     ls_min = liatime[1];
                     ls_sec = liatime[2];
-                    ls_year = lastime[0];
+                    ls_year = lastime[2];
                 }
                 catch {
                 }

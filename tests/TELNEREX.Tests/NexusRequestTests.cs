@@ -104,8 +104,8 @@ namespace TELNEREX.Tests
             send("<ServerSendROVNameMessage ROV=\"ROV1 (45)\"/><ServerChangeChannelMessage ChannelName=\"SD4\"/> <ServerSendDeviceNameMessage DeviceName=\"Deck 2\"/>"
                 + "<ServerSendSurveyTimeMessage SurveyTimeGMT=\"2013/08/07 00:41:19.866\" UTCOffset=\"-00:00:20.0000000\" SurveyTime=\"08/06/2013 18:41:19.866\"/>");
 
-            // no FileName: the saved template, with the date and time of RecordTime, the channel and the ROV
-            send("<ServerRecordMessage RecordTime=\"2024/05/30 06:05:42\"/>");
+            // no FileName: the saved template, with the date and time of RecordTime (month first), the channel and the ROV
+            send("<ServerRecordMessage RecordTime=\"05/30/2024 06:05:42\"/>");
             string r = reply("<ServerRequestReply");
             Assert.Equal("2024-05-30 060542 - SD4 - [ROV1 (45)].ts|SD4", attr(r, "Filename") + "|" + attr(r, "ChannelName"));
             // a time without ':' is used as it is
@@ -273,7 +273,11 @@ namespace TELNEREX.Tests
             Assert.Equal("Recording|SD1-001.ts|00:01:05", attr(r, "State") + "|" + attr(r, "Filename") + "|" + attr(r, "Duration"));
             Assert.True(isChecked("rb_recording"));
 
+            // the DVR stops on its own while NEXUS still records: the state is bracketed, still shown as recording
             dngTELNEREX_setDVRState(h, 0, 1, 65, "SD1-001.ts", 0, 0, 0, "", 0, 0, "");
+            string path = "", disk = "", channel = "", split = "", file = "", duration = "";
+            Assert.Equal("[Recording]", form.pcf_status(ref path, ref disk, ref channel, ref split, ref file, ref duration));
+            Assert.True(isChecked("rb_recording"));
             send("<ServerStopMessage/>");
             Assert.Equal("Stopped", attr(reply("<ServerRequestReply"), "State"));
             Assert.True(isChecked("rb_stopped"));
