@@ -199,10 +199,14 @@ namespace TELNEREX
         public static string encodeString(string displayString)
         {
             string result = displayString;
-            // <CR> and <LF> are replaced first; the backslash escapes follow, with the doubled
-            // backslash handled last.
+            // <CR> and <LF> are replaced first; the backslash escapes follow, read only in the
+            // pieces between doubled backslashes.
             result = result.Replace("<CR>", "\r");
             result = result.Replace("<LF>", "\n");
+            string[] parts = result.Split(new string[] { "\\\\" }, StringSplitOptions.None);
+            for (int part = 0; part < parts.Length; part++)
+            {
+            result = parts[part];
             // \esc must come before the shorter escapes; once it is replaced, its "\e" can no
             // longer be read as another escape.
             result = result.Replace("\\esc", ((char)27).ToString());
@@ -232,8 +236,10 @@ namespace TELNEREX
                     }
                 }
             }
+            parts[part] = result;
+            }
             // A doubled backslash comes back to one only after the other escapes are done.
-            result = result.Replace("\\\\", "\\");
+            result = String.Join("\\", parts);
             return result;
         }
         /// <summary>

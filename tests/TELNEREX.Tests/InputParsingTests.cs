@@ -298,6 +298,7 @@ namespace TELNEREX.Tests
 
             Assert.Equal("<CR><LF>\\esc\\t\\x01\\\\", blockConfig.decodeString("\r\n\u001b\t\u0001\\"));
             Assert.Equal("$GP\u0002,*", blockConfig.encodeString(blockConfig.decodeString("$GP\u0002,*")));
+            Assert.Equal("a\\nb\\", blockConfig.encodeString(blockConfig.decodeString("a\\nb\\")));   // a literal backslash stays one
         }
     }
 }
