@@ -1579,7 +1579,7 @@ namespace TELNEREX
                 catch
                 {
                     writer.Close();
-                    return true;
+                    return false;
                 }
             }
             catch
@@ -1820,7 +1820,7 @@ namespace TELNEREX
             {
                 // A length of 0 is passed to clear the fragment at this position. The entry is
                 // removed, so later indices shift down by one.
-                ix_sdk.ClearLineFragmentShm(m_overlay_adhocText[aIndex].locX, m_overlay_adhocText[aIndex].locY, 0);
+                if (ix_sdk != null) ix_sdk.ClearLineFragmentShm(m_overlay_adhocText[aIndex].locX, m_overlay_adhocText[aIndex].locY, 0);
                 m_overlay_adhocText.RemoveAt(aIndex);
             }
             return true;
@@ -1840,9 +1840,9 @@ namespace TELNEREX
 
             m_overlay_adhocText.Add(new adhocText(aX, aY, aMessage));
 
-            if (aMessage.ToLower().StartsWith("img:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
-            else if (aMessage.ToLower().StartsWith("rgn:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
-            else ix_sdk.UpdateLineFragmentShm(aX, aY, aMessage, aMessage.Length);
+            if (ix_sdk != null && aMessage.ToLower().StartsWith("img:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
+            else if (ix_sdk != null && aMessage.ToLower().StartsWith("rgn:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
+            else if (ix_sdk != null) ix_sdk.UpdateLineFragmentShm(aX, aY, aMessage, aMessage.Length);
             
             // The returned index is only valid until an earlier entry is removed.
             return m_overlay_adhocText.Count - 1;
@@ -2412,6 +2412,13 @@ namespace TELNEREX
                             m_last_labelLen = 0;
                             m_lastLabel = "";
                         }
+                        else if (m_last_labelLen > lenChars)
+                        {
+                            if (isOverlayShm) ix_sdk.ClearLineFragmentShm(m_last_labelX, m_last_labelY, m_last_labelLen);
+                            else ix_sdk.WriteLineVtxt(m_last_labelX, m_last_labelY, new string(' ', m_last_labelLen), false);
+                            m_last_labelLen = 0;
+                            m_lastLabel = "";
+                        }
                     }
 
                     // deal with label component
@@ -2500,10 +2507,10 @@ namespace TELNEREX
                 {
                     if (m_last_labelLen > 0)
                     {
-                        // The shared-memory erase clears each non-empty title on its own layer
-                        // using the title's current length. The serial path blanks m_last_labelLen
-                        // characters instead.
-                        if (isOverlayShm)
+                        // For a title label, the shared-memory erase clears each non-empty title
+                        // on its own layer using the title's current length. Otherwise
+                        // m_last_labelLen characters are cleared.
+                        if (isOverlayShm && (m_lastLabel == "*PER-OVERLAY TITLE*" || m_lastLabel == "*PER-CHANNEL TITLE*"))
                         {
                             if (m_labelTitle1 != "") ix_sdk.ClearLineFragmentShmEx(m_last_labelX, m_last_labelY, 1, m_labelTitle1.Length);
                             if (m_labelTitle2 != "") ix_sdk.ClearLineFragmentShmEx(m_last_labelX, m_last_labelY, 2, m_labelTitle2.Length);
@@ -2518,6 +2525,7 @@ namespace TELNEREX
                             if (m_labelTitle11 != "") ix_sdk.ClearLineFragmentShmEx(m_last_labelX, m_last_labelY, 11, m_labelTitle11.Length);
                             if (m_labelTitle12 != "") ix_sdk.ClearLineFragmentShmEx(m_last_labelX, m_last_labelY, 12, m_labelTitle12.Length);
                         }
+                        else if (isOverlayShm) ix_sdk.ClearLineFragmentShm(m_last_labelX, m_last_labelY, m_last_labelLen);
                         else ix_sdk.WriteLineVtxt(m_last_labelX, m_last_labelY, new string(' ', m_last_labelLen), false);
                         m_last_labelLen = 0;
                         m_lastLabel = "";

@@ -122,7 +122,15 @@ namespace TELNEREX.Tests
                 lx_overlay.showEvent("FOURTH", "");
                 Assert.Equal("FOURTH", Row(C_COMSCREEN, 2));
 
-                lx_overlay.labelEnable = true; lx_overlay.labelY = 10;
+                // a shorter label at the same place erases the longer one
+                lx_overlay.labelEnable = true; lx_overlay.labelY = 11;
+                lx_overlay.labelText = "LONG LABEL";
+                lx_overlay.flush();
+                lx_overlay.labelText = "AB";
+                lx_overlay.flush();
+                Assert.Equal("AB", Row(C_COMSCREEN, 11));
+
+                lx_overlay.labelY = 10;
                 lx_overlay.labelText = "*PER-CHANNEL TITLE*";
                 lx_overlay.labelTitle5 = "CH5";
                 lx_overlay.flush();
