@@ -6,6 +6,7 @@ using Microsoft.Scripting;
 using System.IO;
 using System.Web.UI;
 using System.Management;
+using System.Globalization;
 
 
 namespace TELNEREX
@@ -139,8 +140,11 @@ namespace TELNEREX
                             goFlag = true;
                             skip = false;
                         }
-                        goFlag = true;
-                        skip = false;
+                        else
+                        {
+                            goFlag = false;
+                            skip = true;
+                        }
                         break;
                     case '$':
                         if (skip)
@@ -270,12 +274,13 @@ namespace TELNEREX
             // The parts are truncated, not rounded. For example, 3725.5 s gives 1 h, 2 min, 5 s
             // and 0.5*25 = 12.5, shown as 01:02:05:12. Hours past 99 print with more than two
             // digits.
-            hours = (int)(tc / 3600);
-            tc -= hours * 3600;
-            minutes = (int)(tc / 60);
-            tc -= minutes * 60;
-            seconds = (int)(tc);
-            tframes = (int)((tc - seconds) * 25.0);
+            decimal dtc = (decimal)tc;
+            hours = (int)(dtc / 3600);
+            dtc -= hours * 3600;
+            minutes = (int)(dtc / 60);
+            dtc -= minutes * 60;
+            seconds = (int)(dtc);
+            tframes = (int)((dtc - seconds) * 25);
             System.String tcstr = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + tframes.ToString("00");
             return tcstr;
         }
@@ -333,8 +338,12 @@ namespace TELNEREX
         /// <returns></returns>
         public static long str2date(String aDateAsString)
         {
-            // Parses with the current culture's date rules and converts the local time back to a
+            // Reads the day-first layout written by date2str, else falls back to the current
+            // culture's date rules, and converts the local time back to a
             // file time. Milliseconds in the text survive the round trip through date2str.
+            DateTime parsed;
+            if (DateTime.TryParseExact(aDateAsString, new string[] { "dd/MM/yyyy HH:mm:ss.fff", "dd/MM/yyyy HH:mm:ss" }, CultureInfo.CurrentCulture, DateTimeStyles.None, out parsed))
+                return parsed.ToFileTime();
             return DateTime.Parse(aDateAsString).ToFileTime();
         }
 
@@ -582,7 +591,7 @@ namespace TELNEREX
                 // A quoted value may contain blanks. It ends at the matching quote of the same
                 // kind, and whatever follows, with leading blanks stripped, is returned. For
                 // example, "k=\"a b\"  rest" gives attribute k, value a b and return "rest".
-                if ((value.Substring(0, 1) == "\"") || (value.Substring(0, 1) == "'"))
+                if ((value != "") && ((value.Substring(0, 1) == "\"") || (value.Substring(0, 1) == "'")))
                 {
                     if (value.Substring(0, 1) == "'")
                     {
