@@ -256,6 +256,12 @@ namespace TELNEREX
                     // ind is 2 and b becomes "12".
                     ind = b.LastIndexOfAny("0123456789".ToCharArray())+1;
                     if (ind != b.Length) b = b.Substring(0, ind);
+                    if (a.EndsWith("+"))
+                    {
+                        a = a.Substring(0, a.Length - 1);
+                        cbx_singleField.Checked = false;
+                    }
+                    else cbx_singleField.Checked = true;
                     if (a == "") a = "1";
                     rb_cut.Checked = true;
                     sle_column.Text = b;
