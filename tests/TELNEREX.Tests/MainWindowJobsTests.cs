@@ -164,6 +164,8 @@ namespace TELNEREX.Tests
                 form.BeginInvoke(new MethodInvoker(delegate { typeof(TELNEREXForm).GetMethod("checkForUpdatesToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty }); }));
                 Form message = waitForDialog<Form>(form, "PelnoVo Marine : Software Update Query");
                 onUi(form, delegate { message.Close(); return 0; });
+                // the box hides before its Show returns; its handle goes only after that
+                Assert.True(waitFor(() => !onUi(form, delegate { return message.IsHandleCreated; })), "message box still open");
 
                 // Help > Show/Hide Legacy Tools: the profile items
                 ToolStripMenuItem profiles = field<ToolStripMenuItem>(form, "openConfigurationToolStripMenuItem");
