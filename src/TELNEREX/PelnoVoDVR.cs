@@ -1234,7 +1234,7 @@ namespace TELNEREX
 				  this.ib_isClipRecording = true;
 				  // 10,000,000 file-time ticks make one second, so m_clipStartTime is whole
 				  // seconds counted from c_UnixTimeOffset.
-				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000);
+				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler);
 				  this.m_clipName = filename;
 				  this.m_errCode = (int) 0;
 				  this.m_errMessage = str;
@@ -1288,7 +1288,7 @@ namespace TELNEREX
 				if (str.StartsWith("CINSP: CLIPSTART ok", StringComparison.Ordinal))
 				{
 				  this.ib_isClipRecording = true;
-				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000);
+				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler);
 				  this.m_clipName = filename;
 				  this.m_errMessage = "OK";
 				  this.m_errCode = (int) 0;
@@ -1350,7 +1350,7 @@ namespace TELNEREX
 				} else 
 				{
 				  this.ib_isClipRecording = true;
-				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000);
+				  this.m_clipStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler);
 				  this.m_clipName = filename;
 				  this.m_errMessage = "OK";
 				  this.m_errCode = (int) 0;
@@ -1461,7 +1461,7 @@ namespace TELNEREX
 				} else 
 				{
 				  this.ib_isBlackboxRecording = true;
-				  this.m_bbStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000);
+				  this.m_bbStartTime = (int) ((DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler);
 				  // "CINSP: BBSTART ok" is 17 characters. Anything after it is kept as the
 				  // black-box name, and a reply of exactly that text gives "".
 				  this.m_bbName = str.Substring(17);

@@ -413,8 +413,8 @@ namespace TELNEREX {
 				l_Now = System.DateTime.Now.ToFileTime();
 				l_buffer = new StringBuilder(256);
 				mp4api_encoder_GetFileInfo(m_clipEncoderHandle, l_buffer, ref m_clipStartTime);
-				// FILETIME counts 100 ns ticks, so dividing by 10000000 gives seconds.
-				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000) - m_clipStartTime;
+				// FILETIME counts 100 ns ticks, so dividing by c_FileTimeMultipler (10000000) gives seconds.
+				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler) - m_clipStartTime;
 				m_clipName = l_buffer.ToString();
 				return m_clipTimecode;
 			}else{
@@ -424,7 +424,7 @@ namespace TELNEREX {
 				// The single n receives duration, id, pre-roll and max duration, and all of them
 				// are discarded. Only the name and start time are kept.
 				mp4api_clip_GetFileInfo(m_clipEncoderHandle, l_buffer, ref m_clipStartTime, ref n, ref n, ref n, ref n);
-				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000) - m_clipStartTime;
+				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler) - m_clipStartTime;
 				m_clipName = l_buffer.ToString();
 				return m_clipTimecode;
 			}
@@ -456,7 +456,7 @@ namespace TELNEREX {
 				// This also refreshes m_clipStartTime and m_clipTimecode, so reading clipName
 				// updates the clip timecode as a side effect.
 				mp4api_clip_GetFileInfo(m_clipEncoderHandle, l_buffer, ref m_clipStartTime, ref n, ref n, ref n, ref n);
-				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / 10000000) - m_clipStartTime;
+				m_clipTimecode = ((double)(System.DateTime.Now.ToFileTimeUtc() - c_UnixTimeOffset) / c_FileTimeMultipler) - m_clipStartTime;
 				m_clipName = l_buffer.ToString();
 				return m_clipName;
 			}
