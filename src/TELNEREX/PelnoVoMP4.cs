@@ -693,10 +693,9 @@ namespace TELNEREX {
 			// valid still. There is no time limit.
 			while(mp4api_image_IsStillValid(m_encoderHandle) == 0)
 				System.Threading.Thread.Sleep(40);
-			string l = a_filename;
 			m_errMessage = "OK";
 			m_errCode = (int)0;	
-			return StillSave(l);
+			return StillSave(a_filename);
 		}else
 		{
 			m_errMessage = "Not Open";

@@ -1868,7 +1868,6 @@ namespace PelnoVo.SyriTixHD
 /// <param name="nParams">To control the purification process nParams is ignored at present, [default=0]</param>
 /// <returns>0 on failure, -1 if the provider was not registered, otherwise the number of parameters registered</returns>
         public int addProvider(String provider, String[] paramList, String[] paramValue, Int32 nParams=0) {
-            int xIssue = 0;
             int count  = 0;
 
             if (m_hSdk == System.IntPtr.Zero) return 0;
@@ -1880,7 +1879,7 @@ namespace PelnoVo.SyriTixHD
 
             // A positive result is an issue number; each parameter is then registered by provider
             // name. Zero or a negative result returns -1.
-            if ((xIssue = dngTELNEREX_TPS_registerProvider(m_hSdk, provider, 0, "")) > 0) {
+            if (dngTELNEREX_TPS_registerProvider(m_hSdk, provider, 0, "") > 0) {
                 count = 0;
                 for (int i=0; i<paramList.Length; i++) {
                     if (dngTELNEREX_TPS_registerParam(m_hSdk,
