@@ -578,9 +578,9 @@ namespace TELNEREX
 			int X, Y;
 			int offset_x, offset_y;
 			bool isHightlight = true;
-			// Despite its name, isCopyOnly is true for a plain drag, which erases the source (a
-			// move). Holding Ctrl sets it to false, which leaves the source intact (a copy).
-			bool isCopyOnly = true; // copy from region
+			// A plain drag erases the source (a move). Holding Ctrl sets isMove to false, which
+			// leaves the source intact (a copy).
+			bool isMove = true;
 
 			if(this.ix_selectRect != null)
 			{
@@ -588,7 +588,7 @@ namespace TELNEREX
 				{
 					if ((ModifierKeys & Keys.Control) != 0)
 					{ // copy from the region: new place position always point at same place;
-						isCopyOnly = false;
+						isMove = false;
 					}
 
 					// calculate back the new position of the select region
@@ -616,7 +616,7 @@ namespace TELNEREX
 						if (savedString != "") savedString += "\r\n";
 						savedString += m_line[i].Text.Substring(ii_cursorX_selectStart, (ii_cursorX_selectEnd - ii_cursorX_selectStart));
 						savedStringMultiline[savedStringRowsCount++] = m_line[i].Text.Substring( ii_cursorX_selectStart, (ii_cursorX_selectEnd - ii_cursorX_selectStart));
-						if (isCopyOnly)
+						if (isMove)
 						{	// erase the old one
 							// The erase writes selectEnd - selectStart spaces and resumes the
 							// text at selectEnd, so it covers exactly the copied columns. The
@@ -646,7 +646,7 @@ namespace TELNEREX
 					this.is_savedString = savedString; // string for highlight: all in single string
 					this.ii_savedStringNoLines = ii_cursorY_selectEnd - ii_cursorY_selectStart;
 					this.ii_saveStringWidth = ii_cursorX_selectEnd - ii_cursorX_selectStart;
-					if (isCopyOnly)
+					if (isMove)
 					{
 						// Operation 2 records a move: it keeps both the source corner and the
 						// target corner. Operation 1 further down records a copy and keeps only
