@@ -845,7 +845,7 @@ namespace PelnoVo.NEXUS
             Console.WriteLine("{0} NEXUS ServerCaps Exectued", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
             string version = ax_request.get("Version", "1.0.0");
 
-            string body_nope = "<ServerMessages>"
+            string body_caps = "<ServerMessages>"
                         + "<ServerCapabilitiesReply Version=\"" + version + "\" DVRProduct=\"PelnoVo DVR\" DVRVersion=\"1.6.35\">"
                         + "<ServerStrings object-name=\"Capabilities\">"
                         + "<string value=\"Stop\"/> "
@@ -863,7 +863,7 @@ namespace PelnoVo.NEXUS
                         + "<string value=\"ReceiveOverlayRegions\"/>"
                         + "</ServerStrings> </ServerCapabilitiesReply> </ServerMessages>";
 
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(body_nope);
+            byte[] data = System.Text.Encoding.ASCII.GetBytes(body_caps);
             try
             {
                 ax_socket.Send(data);
@@ -889,7 +889,7 @@ namespace PelnoVo.NEXUS
             Console.WriteLine("{0} NEXUS ServerCaps Exectued", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
             string version = ax_request.get("Version", "1.0.0");
 
-            string body_nope = "<ServerMessages>"
+            string body_caps = "<ServerMessages>"
                         + "<ServerCapabilitiesReply Version=\"" + version + "\" DVRProduct=\"PelnoVo DVR\" DVRVersion=\"1.6.35\">"
                         + "<ServerStrings object-name=\"Capabilities\">"
                         + "<string value=\"Stop\"/> "
@@ -907,7 +907,7 @@ namespace PelnoVo.NEXUS
                         + "<string value=\"ReceiveOverlayRegions\"/>"
                         + "</ServerStrings> </ServerCapabilitiesReply> </ServerMessages>";
 
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(body_nope);
+            byte[] data = System.Text.Encoding.ASCII.GetBytes(body_caps);
 
             //send 
 
@@ -1306,7 +1306,7 @@ namespace PelnoVo.NEXUS
                 Console.WriteLine("{0} NEXUS ServerCaps Exectued", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
                 string version = lx_request.get("Version", "1.0.0");
 
-                string body_nope = "<ServerMessages>"
+                string body_caps = "<ServerMessages>"
                             + "<ServerCapabilitiesReply Version=\"" + version + "\" DVRProduct=\"PelnoVo DVR\" DVRVersion=\"1.6.35\">"
                             + "<ServerStrings object-name=\"Capabilities\">"
                             + "<string value=\"Stop\"/> "
@@ -1325,7 +1325,7 @@ namespace PelnoVo.NEXUS
                             + "</ServerStrings> </ServerCapabilitiesReply> </ServerMessages>";
 
             
-                byte[] data = System.Text.Encoding.ASCII.GetBytes(body_nope);
+                byte[] data = System.Text.Encoding.ASCII.GetBytes(body_caps);
 
                 //send 
             
