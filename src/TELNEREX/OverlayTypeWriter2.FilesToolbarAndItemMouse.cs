@@ -940,35 +940,25 @@ namespace TELNEREX
                     cms_fieldItem_menu.Tag = sender;
                     // The layer is a bit mask. Bits 1, 2, 4 and 8 match menu items 1 to 4, and 0
                     // means no layer is checked.
-                    if (layerField == 0)
+                    ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = false;
+                    ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = false;
+                    ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = false;
+                    ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = false;
+                    if ((layerField & 1) == 1)
                     {
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = false;
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = true;
                     }
-                    else
+                    if ((layerField & 2) == 2)
                     {
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = false;
-                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = false;
-                        if ((layerField & 1) == 1)
-                        {
-                            ((ToolStripMenuItem)cms_fieldItem_menu.Items[1]).Checked = true;
-                        }
-                        if ((layerField & 2) == 2)
-                        {
-                            ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = true;
-                        }
-                        if ((layerField & 4) == 4)
-                        {
-                            ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = true;
-                        }
-                        if ((layerField & 8) == 8)
-                        {
-                            ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = true;
-                        }
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[2]).Checked = true;
+                    }
+                    if ((layerField & 4) == 4)
+                    {
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[3]).Checked = true;
+                    }
+                    if ((layerField & 8) == 8)
+                    {
+                        ((ToolStripMenuItem)cms_fieldItem_menu.Items[4]).Checked = true;
                     }
                     updateFieldMenu(1, true);
                     // Field labels use the panel menu, with the field label as its Tag so the menu
