@@ -206,37 +206,37 @@ namespace TELNEREX
             string[] parts = result.Split(new string[] { "\\\\" }, StringSplitOptions.None);
             for (int part = 0; part < parts.Length; part++)
             {
-            result = parts[part];
-            // \esc must come before the shorter escapes; once it is replaced, its "\e" can no
-            // longer be read as another escape.
-            result = result.Replace("\\esc", ((char)27).ToString());
-            result = result.Replace("\\0", ((char)0).ToString());
-            result = result.Replace("\\b", ((char)8).ToString());
-            result = result.Replace("\\f", ((char)12).ToString());
-            result = result.Replace("\\n", ((char)10).ToString());
-            result = result.Replace("\\r", ((char)13).ToString());
-            result = result.Replace("\\t", ((char)9).ToString());
-            // Replaces each \xHH with the character of that hex code. Example: "\x41" becomes "A"
-            // and "\x1B" becomes ESC.
-            int position = 0;
-            while (position != -1)
-            {
-                position = result.IndexOf("\\x", position);
-                if (position != -1)
+                result = parts[part];
+                // \esc must come before the shorter escapes; once it is replaced, its "\e" can no
+                // longer be read as another escape.
+                result = result.Replace("\\esc", ((char)27).ToString());
+                result = result.Replace("\\0", ((char)0).ToString());
+                result = result.Replace("\\b", ((char)8).ToString());
+                result = result.Replace("\\f", ((char)12).ToString());
+                result = result.Replace("\\n", ((char)10).ToString());
+                result = result.Replace("\\r", ((char)13).ToString());
+                result = result.Replace("\\t", ((char)9).ToString());
+                // Replaces each \xHH with the character of that hex code. Example: "\x41" becomes "A"
+                // and "\x1B" becomes ESC.
+                int position = 0;
+                while (position != -1)
                 {
-                    try
+                    position = result.IndexOf("\\x", position);
+                    if (position != -1)
                     {
-                        // When the two characters after \x do not parse as hex, or the string ends
-                        // too soon, the catch steps past this \x and leaves it unchanged.
-                        result = result.Substring(0, position) + ((char)Int16.Parse(result.Substring(position + 2, 2), System.Globalization.NumberStyles.HexNumber)).ToString() + result.Substring(position + 4);
-                    }
-                    catch
-                    {
-                        position++;
+                        try
+                        {
+                            // When the two characters after \x do not parse as hex, or the string ends
+                            // too soon, the catch steps past this \x and leaves it unchanged.
+                            result = result.Substring(0, position) + ((char)Int16.Parse(result.Substring(position + 2, 2), System.Globalization.NumberStyles.HexNumber)).ToString() + result.Substring(position + 4);
+                        }
+                        catch
+                        {
+                            position++;
+                        }
                     }
                 }
-            }
-            parts[part] = result;
+                parts[part] = result;
             }
             // A doubled backslash comes back to one only after the other escapes are done.
             result = String.Join("\\", parts);
