@@ -1840,9 +1840,12 @@ namespace TELNEREX
 
             m_overlay_adhocText.Add(new adhocText(aX, aY, aMessage));
 
-            if (ix_sdk != null && aMessage.ToLower().StartsWith("img:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
-            else if (ix_sdk != null && aMessage.ToLower().StartsWith("rgn:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
-            else if (ix_sdk != null) ix_sdk.UpdateLineFragmentShm(aX, aY, aMessage, aMessage.Length);
+            if (ix_sdk != null)
+            {
+                if (aMessage.ToLower().StartsWith("img:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
+                else if (aMessage.ToLower().StartsWith("rgn:")) ix_sdk.UpdateLineFragmentShmEx(aX, aY, 128, aMessage, aMessage.Length);
+                else ix_sdk.UpdateLineFragmentShm(aX, aY, aMessage, aMessage.Length);
+            }
             
             // The returned index is only valid until an earlier entry is removed.
             return m_overlay_adhocText.Count - 1;
