@@ -29,11 +29,10 @@ namespace TELNEREX
             m_outputConfig = aDataStreamConfig;
             m_overlay = a_overlay;
             m_currentOverlayTextFilename = m_overlay.templatePath;
-            // With no template path, a name is built from the current overlay file's directory and
-            // name, ending in "ovl".
+            // With no template path, the name is the current overlay file's with the extension
+            // "ovl".
             if (m_currentOverlayTextFilename == "")
-                m_currentOverlayTextFilename = qsrTools.dirname(m_overlay.currentFilename)
-                                            + qsrTools.basename(m_overlay.currentFilename).Remove(qsrTools.basename(m_overlay.currentFilename).Length - 4) + "ovl";
+                m_currentOverlayTextFilename = System.IO.Path.ChangeExtension(m_overlay.currentFilename, "ovl");
             System.Drawing.Font a_font;
             // A missing font does not stop the form from opening. The user is warned and the form
             // carries on.
@@ -396,7 +395,8 @@ namespace TELNEREX
             // Load Overlay
             //
             sle_overlayLabel.Text = "*PER-CHANNEL TITLE*";
-            m_currentOverlayTextFilename = m_overlay.templatePath;
+            if (m_overlay.templatePath != "")
+                m_currentOverlayTextFilename = m_overlay.templatePath;
             m_overlayPage = m_overlay.currentOverlayPage;
 
 

@@ -25,13 +25,14 @@ namespace TELNEREX.Tests
             public readonly OverlayTypeWriter2 tw;
             private readonly string dir;
 
-            public Editor()
+            public Editor(Action<overlay> prepare = null)
             {
                 dir = Path.Combine(Path.GetTempPath(), "revEditor-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(dir);
                 File.Delete(SCREEN);
                 ov = new overlay(Path.Combine(dir, "overlay-rev.xml"));
                 ov.overlayDevice = "COM8:";
+                if (prepare != null) prepare(ov);
                 dvrOptions opts = new dvrOptions(INSTANCE);
                 tw = new OverlayTypeWriter2(ref opts, 1, new streamConfig(), ref ov, true);
                 tw.Show();      // Load switches the overlay (the device) on
@@ -167,6 +168,21 @@ namespace TELNEREX.Tests
                 Assert.Equal("    PAGE TWO", ed.Row(4));
                 Assert.Equal("", ed.Row(1));
             }
+        }
+
+        // An overlay without a template path opens the page saved beside its file (overlay-rev.ovl).
+        [Fact]
+        public void WithoutATemplatePathTheEditorOpensThePageBesideTheOverlayFile()
+        {
+            Label[] page = new Label[19];
+            for (int i = 0; i < page.Length; i++) page[i] = new Label { Text = new string(' ', 52) };
+            page[0].Text = "SAVED PAGE".PadRight(52);
+            using (Editor ed = new Editor(delegate (overlay ov)
+            {
+                ov.templatePath = "";
+                Assert.True(ov.saveOverlayText(Path.ChangeExtension(ov.currentFilename, "ovl"), 0, page, 19, 52, 19));
+            }))
+                Assert.Equal("SAVED PAGE", ed.Row(0));
         }
 
         // Dragging the clock moves it by whole cells, keeps its text inside the grid (a LEFT clock
