@@ -324,6 +324,11 @@ namespace TELNEREX
             saveToRegistry(m_registryHive, m_registryBase);
         }
 
+        public void save(string a_regHive, string a_regBase, string a_regKey, int inputNumber)
+        {
+            saveToRegistry(a_regHive, a_regBase + "\\" + a_regKey + "-" + inputNumber.ToString());
+        }
+
         /// <summary>
         /// Block values fall back to the object's current contents; field values fall back to fixed
         /// defaults.

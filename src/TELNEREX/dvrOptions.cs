@@ -497,8 +497,8 @@ namespace TELNEREX {
             
             /// <summary>
             /// All table objects must already exist, which means a load must have run first.
-            /// Otherwise the save calls below throw NullReferenceException. The screen values go to
-            /// a_keyPath, while each table's save() is called without a key.
+            /// Otherwise the save calls below throw NullReferenceException. The screen values and
+            /// the tables all go to a_keyPath.
             /// </summary>
             private bool saveToRegistry(string a_key, string a_keyPath, bool abSaveOutputOnly = false) {
                 // Main screen options...
@@ -557,26 +557,26 @@ namespace TELNEREX {
 
                     // Inputs are saved in the same pairing as they are loaded: a serial config and
                     // then its block config for each index.
-                    gx_serialIn1.save();
-                    gx_blockIn1.save();
+                    gx_serialIn1.save(a_key, a_keyPath, gs_serial_key, 1);
+                    gx_blockIn1.save(a_key, a_keyPath, gs_dblock_key, 1);
 
-                    gx_serialIn2.save();
-                    gx_blockIn2.save();
+                    gx_serialIn2.save(a_key, a_keyPath, gs_serial_key, 2);
+                    gx_blockIn2.save(a_key, a_keyPath, gs_dblock_key, 2);
 
-                    gx_serialIn3.save();
-                    gx_blockIn3.save();
+                    gx_serialIn3.save(a_key, a_keyPath, gs_serial_key, 3);
+                    gx_blockIn3.save(a_key, a_keyPath, gs_dblock_key, 3);
 
-                    gx_serialIn4.save();
-                    gx_blockIn4.save();
+                    gx_serialIn4.save(a_key, a_keyPath, gs_serial_key, 4);
+                    gx_blockIn4.save(a_key, a_keyPath, gs_dblock_key, 4);
                 }
 
                 // The outputs are written whether or not abSaveOutputOnly is set, matching the
                 // load side.
-                gx_serialOut1.save();
-                gx_streamOut1.save();
+                gx_serialOut1.save(a_key, a_keyPath, gs_serial_key, 0);
+                gx_streamOut1.save(a_key, a_keyPath, gs_dblock_key, 0);
                 
-                gx_serialOut2.save();
-                gx_streamOut2.save();
+                gx_serialOut2.save(a_key, a_keyPath, gs_serial_key, 10);
+                gx_streamOut2.save(a_key, a_keyPath, gs_dblock_key, 10);
 
                 return true;
             }            

@@ -161,6 +161,11 @@ namespace TELNEREX
             saveToRegistry(m_registryHive, m_registryBase);
         }
 
+        public void save(string a_regHive, string a_regBase, string a_regKey, int inputNumber)
+        {
+            saveToRegistry(a_regHive, a_regBase + "\\" + a_regKey + "-" + inputNumber.ToString());
+        }
+
         /// <summary>
         /// Stream-level values fall back to whatever the object already holds, while field values
         /// fall back to fixed defaults; a reload therefore resets missing field entries but keeps

@@ -256,6 +256,11 @@ namespace TELNEREX
             saveToRegistry(m_registryHive, m_registryBase);
         }
 
+        public void save(string a_regHive, string a_regBase, string a_regKey, int inputNumber)
+        {
+            saveToRegistry(a_regHive, a_regBase + "\\" + a_regKey + "-" + inputNumber.ToString());
+        }
+
         private bool loadFromRegistry(string a_registryHive, string a_registryBase)
         {
             m_serialConfig.serialPort = ZENMEREXRegistry.getString(a_registryHive, a_registryBase, "serialPort", m_serialConfig.serialPort);

@@ -106,14 +106,18 @@ namespace TELNEREX.Tests
             Assert.Equal("COM1", back.gx_serialIn1.serialConfig.serialPort);
             Assert.Equal(0, back.startX);
 
-            // a backup not yet restored is not overwritten by a later one, and once it is
-            // restored the inputs and outputs save to the main key again
+            // a backup not yet restored is not overwritten by a later one; it holds the inputs
+            // and outputs too, and once it is restored they save to the main key again
             opts.startX = 1;
+            opts.gx_serialIn1.serialConfig.serialPort = "COM5";
             opts.saveRegBackup();
             opts.startX = 2;
             opts.saveRegBackup();
+            opts.gx_serialIn1.serialConfig.serialPort = "COM6";
+            opts.saveREG();
             back = options(INSTANCE);
             Assert.Equal(1, back.startX);
+            Assert.Equal("COM5", back.gx_serialIn1.serialConfig.serialPort);
             back.gx_serialIn1.serialConfig.serialPort = "COM9";
             back.saveREG();
             Assert.Equal("COM9", options(INSTANCE).gx_serialIn1.serialConfig.serialPort);
