@@ -548,11 +548,11 @@ namespace TELNEREX
                 return false;
             int iInputNumber = aInputNumber - 1;
             m_lock.WaitOne();
-            // Only the latest caller is recorded; if two inputs update before the worker wakes,
-            // only the last one is scanned, though both bags are stored.
+            // Each caller's input is marked, so inputs that update before the worker wakes are
+            // all scanned.
             this.m_inputPropertyBags[iInputNumber] = aProperties;
-            this.m_DataAvailableFrom = iInputNumber;
-            this.m_DataAvailableOutputTrigger = aForceTrigger;
+            this.m_DataAvailableFrom |= 1 << iInputNumber;
+            this.m_DataAvailableOutputTrigger |= aForceTrigger;
             this.m_DataAvailable.Set();
             this.m_lock.ReleaseMutex();
             return true;
@@ -632,14 +632,17 @@ namespace TELNEREX
 
                         dataFrom = this.m_DataAvailableFrom;
                         dataTrigger = m_DataAvailableOutputTrigger;
+                        this.m_DataAvailableFrom = 0;
+                        this.m_DataAvailableOutputTrigger = false;
                         // The event is reset under the lock so an update arriving after this point
                         // sets it again and is not lost.
                         m_DataAvailable.Reset();
-                        System.Console.WriteLine("RX data from INPUT " + dataFrom.ToString());
+                        System.Console.WriteLine("RX data from INPUT mask " + dataFrom.ToString());
                         this.m_lock.ReleaseMutex();
                         // The block is built outside the lock so inputs are not held up while a
                         // slow port write runs.
-                        writeOutputBlock(dataFrom, dataTrigger);
+                        for (int i = 0; i < 8; i++)
+                            if ((dataFrom & (1 << i)) != 0) writeOutputBlock(i, dataTrigger);
                         break;
                 }
             }
@@ -698,6 +701,11 @@ namespace TELNEREX
                     sResult += sProcess.Substring(0, iStop);
                 }
                 iTerm = sProcess.IndexOf("}", iStop);
+                if (iTerm < 0)
+                {   // no closing brace: the rest is plain text
+                    sResult += sProcess.Substring(iStop);
+                    return sResult;
+                }
                 String sVariable = sProcess.Substring(iStop + 2, iTerm - iStop - 2);
                 int iSeparator = sVariable.IndexOf(":");
                 String sField;
@@ -1326,8 +1334,8 @@ namespace TELNEREX
             return false;
         }
         /// <summary>
-        /// The header is sent once when the worker starts; an overlay-only output never writes a
-        /// header and sends it down the serial branch instead.
+        /// The header is sent once when the worker starts; an overlay-only output writes no
+        /// header.
         /// </summary>
         private bool writeOutputHeader()
         {
@@ -1366,7 +1374,7 @@ namespace TELNEREX
                         System.Console.WriteLine("SerialSend: SyriTix: " + e.Message);
                     }
                 }
-                else
+                else if (!ib_useOVERLAY)
                 {
                     try
                     {

@@ -49,16 +49,20 @@ namespace TELNEREX.Tests
             public serialOutput output;
             public List<string> lines = new List<string>();
             private AutoResetEvent sent = new AutoResetEvent(false);
+            public string holdAt;   // the worker waits after sending this line until hold is set
+            public ManualResetEvent hold = new ManualResetEvent(false);
 
-            public Run(string port, streamConfig s, overlay ov)
+            public Run(string port, streamConfig s, overlay ov, string header = "")
             {
                 serialConfig c = new serialConfig();
                 c.serialPort = port;
+                c.SerialStartHeader = header;
                 output = new serialOutput(1, c, s);
                 output.onBlockAvailable += delegate (int ch, qsrPropertyBag p, string data, int len, int seq, string[] f)
                 {
                     lock (lines) lines.Add(data);
                     sent.Set();
+                    if (data == holdAt) hold.WaitOne();
                 };
                 Assert.Equal(serialOutput.serialResult.Success, ov == null ? output.Open() : output.Open(ref ov));
                 Assert.True(sent.WaitOne(5000), "no first block");   // the forced block of the start
@@ -77,7 +81,7 @@ namespace TELNEREX.Tests
         [Fact]
         public void OverlayOutputFramesDirectFieldsPadsSlotsAndBlanksTheOverlayAtStop()
         {
-            streamConfig s = stream("I1F01 HDG", "None", "S=${I1F02:C3}", "${I1F01}/${I3F01}");
+            streamConfig s = stream("I1F01 HDG", "None", "S=${I1F02:C3}", "${I1F01}/${I3F01}", "T=${I1F01");
             s.StreamStartToken = "$";
             s.StreamEndToken = "*";
             s.StreamEndAddCRLF = true;
@@ -85,13 +89,15 @@ namespace TELNEREX.Tests
             // add-before/after frame only direct fields; the pad widens a template's whole text
             s.setAddBefore(2, "X"); s.setAddAfter(2, "Y"); s.setFieldPad(2, 8);
             overlay ov = new overlay();
-            Run run = new Run("OVERLAY:", s, ov);
+            // the serial header is not for the overlay
+            Run run = new Run("OVERLAY:", s, ov, "HEADER");
             try
             {
                 Assert.True(run.update(1, bag("I1F01 HDG", "12.5", "I1F02 SPD", "abcdef"), false));
-                // input 3 never sent a bag: its template field reads NOT AVAILABLE
-                Assert.Equal("$<12.5  >S=abc   12.5/NOT AVAILABLE*\r\n", run.last);
-                string[] expected = { "<12.5  >", "", "S=abc   ", "12.5/NOT AVAILABLE", "" };
+                // input 3 never sent a bag: its template field reads NOT AVAILABLE; an unclosed
+                // ${ is plain text
+                Assert.Equal("$<12.5  >S=abc   12.5/NOT AVAILABLE" + "T=${I1F01*\r\n", run.last);
+                string[] expected = { "<12.5  >", "", "S=abc   ", "12.5/NOT AVAILABLE", "T=${I1F01", "" };
                 for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i], ov.serialField_GetText(i));
             }
             finally
@@ -122,6 +128,14 @@ namespace TELNEREX.Tests
                 Assert.Equal("1B=7", run.last);
                 Assert.True(run.update(2, two, true), "forced update not sent");
                 Assert.Equal(4, run.lines.Count);
+                // inputs that update while the worker still sends a line are all scanned next
+                run.holdAt = "5B=7";
+                Assert.True(run.update(1, bag("I1F01 A", "5"), false));
+                qsrPropertyBag a2 = bag("I1F01 A", "2"), x3 = bag("I2F01 X", "3");
+                Assert.True(run.output.dataUpdate(1, ref a2, false));
+                Assert.True(run.output.dataUpdate(2, ref x3, false));
+                run.hold.Set();
+                Assert.True(waitFor(() => run.last == "2B=3", 5), run.last);
                 Assert.False(run.output.dataUpdate(0, ref one, true));
                 Assert.False(run.output.dataUpdate(9, ref one, true));
             }
