@@ -500,14 +500,22 @@ namespace TELNEREX
                         Console.WriteLine("IPCONNECT OPEN({0})", IP);
                         IPHostEntry IPHE;
                         IPAddress IPA;
-                        if (bIsDFQDN)
-                        {   // Convert using DNS
-                            IPHE = Dns.GetHostEntry(IP);
-                            IPA = IPHE.AddressList[0];
-                        }
-                        else
+                        try
                         {
-                            IPA = IPAddress.Parse(IP);
+                            if (bIsDFQDN)
+                            {   // Convert using DNS
+                                IPHE = Dns.GetHostEntry(IP);
+                                IPA = IPHE.AddressList[0];
+                            }
+                            else
+                            {
+                                IPA = IPAddress.Parse(IP);
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            Console.WriteLine("IPCONNECT OPEN({0}) ERR = {1}", IP, e.Message);
+                            return serialInput.serialResult.PortUnavailable;
                         }
                         IPEndPoint serverEndPoint = new IPEndPoint(IPA, port);
 
@@ -834,7 +842,8 @@ namespace TELNEREX
             try
             {
                 m_ipEventArgs.RemoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
-                m_ipListener.ReceiveMessageFromAsync(m_ipEventArgs);
+                if (!m_ipListener.ReceiveMessageFromAsync(m_ipEventArgs))
+                    _IPUDPDataReceived(m_ipListener, m_ipEventArgs);
             }
             catch
             {
@@ -947,7 +956,8 @@ namespace TELNEREX
                 m_ipEventArgs.SetBuffer(new byte[4096], 0, (4096 - 1));
                 m_ipEventArgs.UserToken = oToken;
                 m_ipEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(_IPDataReceived);
-                m_ipClient.ReceiveAsync(m_ipEventArgs);
+                if (!m_ipClient.ReceiveAsync(m_ipEventArgs))
+                    _IPDataReceived(m_ipClient, m_ipEventArgs);
             }
         }
 
@@ -1453,13 +1463,13 @@ namespace TELNEREX
                                 if ((m_LB_writeIndex - m_LB_readIndex) >= 6 - il_vtxt_cmdbuf_nChar)
                                 {   // LETS ASSUME COMMAND CANNOT SPLIT ACROSS BLOCKS
 
-                                    while (il_vtxt_cmdbuf_nChar < 4)
+                                    while (il_vtxt_cmdbuf_nChar < 6)
                                     {   // FLUSH BUFFERED COMMAND
                                         ic_vtxt_cmdbuf[il_vtxt_cmdbuf_nChar++] = m_lineBuffer[m_LB_readIndex++];
                                     }
                                     ic_vtxt_cmdbuf[6] = (byte)0; // TERMINATE STRING
-                                    string NN = ic_vtxt_cmdbuf[3].ToString() + ic_vtxt_cmdbuf[4].ToString();
-                                    string DD = ic_vtxt_cmdbuf[5].ToString() + ic_vtxt_cmdbuf[6].ToString();
+                                    string NN = System.Text.Encoding.ASCII.GetString(ic_vtxt_cmdbuf, 2, 2);
+                                    string DD = System.Text.Encoding.ASCII.GetString(ic_vtxt_cmdbuf, 4, 2);
                                     ix_overlay.curx = Convert.ToInt32(NN);
 
                                     if (ix_overlay.curx >= ix_overlay.width)
@@ -1481,13 +1491,14 @@ namespace TELNEREX
                                 if ((m_LB_writeIndex - m_LB_readIndex) >= 3 - il_vtxt_cmdbuf_nChar)
                                 {   // LETS ASSUME COMMAND CANNOT SPLIT ACROSS BLOCKS
 
-                                    while (il_vtxt_cmdbuf_nChar < 4)
+                                    while (il_vtxt_cmdbuf_nChar < 3)
                                     {   // FLUSH BUFFERED COMMAND
                                         ic_vtxt_cmdbuf[il_vtxt_cmdbuf_nChar++] = m_lineBuffer[m_LB_readIndex++];
                                     }
                                     ic_vtxt_cmdbuf[3] = (byte)0;
 
-                                    switch ((char)(ic_vtxt_cmdbuf[3]))
+                                    // The reply goes back on the serial port: a network source gets none
+                                    switch (m_serialPort.IsOpen ? (char)(ic_vtxt_cmdbuf[2]) : '\0')
                                     {
                                          case 'A':
                                             string sResponseStr;

@@ -162,6 +162,12 @@ namespace TELNEREX.Tests
                 input.injectSerialTestData(data, data.Length);
                 Assert.True(waitFor(() => input.getOverlay().fb.extract(0, 0, 19) == "NEW", 10));
                 Assert.Equal("", input.getOverlay().fb.extract(1, 0, 19));
+
+                // {C0502 puts the cursor on column 5 of line 2
+                data = Encoding.ASCII.GetBytes("{C0502Z");
+                input.injectSerialTestData(data, data.Length);
+                Assert.True(waitFor(() => input.getOverlay().fb.extract(2, 5, 19) == "Z", 10));
+                Assert.Equal("", input.getOverlay().fb.extract(2, 0, 4));
             }
             finally { input.shutdown(true); }
         }
@@ -176,6 +182,9 @@ namespace TELNEREX.Tests
             port1.serialPort = "TCP://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
             serialInput input1 = new serialInput(1, port1, block1, true);
             serialInput input2 = cloneInput(2, block2);
+            serialConfig unknown = new serialConfig();
+            unknown.serialPort = "TCP://no-such-host.invalid:4001";
+            Assert.Equal(serialInput.serialResult.PortUnavailable, new serialInput(3, unknown, vBlock("$C"), true).Open());
             List<string> blocks1 = record(input1);
             List<string> blocks2 = record(input2);
             try
