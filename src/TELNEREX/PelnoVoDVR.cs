@@ -1157,8 +1157,7 @@ namespace TELNEREX
 	}
 	
 	/// <summary>
-	/// Moves the last still to asFilename. A failed move is ignored, and the method still reports
-	/// OK.
+	/// Moves the last still to asFilename. A failed move returns false with its message.
 	/// </summary>
 	public override bool StillSave(String asFilename)
 	{
@@ -1168,7 +1167,12 @@ namespace TELNEREX
 		{
 		System.IO.File.Move( this.m_stillName, asFilename);
 		}
-		catch {}
+		catch (System.Exception ex)
+		{
+		this.m_errMessage = ex.Message;
+		this.m_errCode = (int) 5;
+		return false;
+		}
 	  }
 	  this.m_errMessage = "OK";
 	  this.m_errCode = (int) 0;

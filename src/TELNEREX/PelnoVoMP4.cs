@@ -690,9 +690,18 @@ namespace TELNEREX {
 		{
 			StillRequest(a_filename);
 			// This blocks the calling thread, polling every 40 ms until the encoder reports a
-			// valid still. There is no time limit.
+			// valid still, for at most 3 s, the time the DVR gives its still command.
+			int l_polls = 0;
 			while(mp4api_image_IsStillValid(m_encoderHandle) == 0)
+			{
+				if (++l_polls > 75)
+				{
+					m_errMessage = "Still Failed";
+					m_errCode = (int)SdkErrorFlags.detailedError;
+					return false;
+				}
 				System.Threading.Thread.Sleep(40);
+			}
 			m_errMessage = "OK";
 			m_errCode = (int)0;	
 			return StillSave(a_filename);
